@@ -1,0 +1,6 @@
+public struct ContactInfo
+{
+    public string Name;
+    public string Gender;
+    public string id;
+}

@@ -1,0 +1,7 @@
+namespace QuavoVan
+{
+    public interface IGameResult
+    {
+        int GameReturn { get; }
+    }
+}

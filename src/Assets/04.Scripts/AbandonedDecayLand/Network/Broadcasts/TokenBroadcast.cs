@@ -1,0 +1,9 @@
+using FishNet.Broadcast;
+
+namespace QuavoVan
+{
+    public struct TokenBroadcast : IBroadcast
+    {
+        public string token;
+    }
+}

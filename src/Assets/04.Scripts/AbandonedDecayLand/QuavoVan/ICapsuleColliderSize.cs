@@ -1,0 +1,7 @@
+namespace QuavoVan
+{
+    public interface ICapsuleColliderSize : ISphereColliderSize
+    {
+        float Height { get; }
+    }
+}

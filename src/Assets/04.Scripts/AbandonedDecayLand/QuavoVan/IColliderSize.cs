@@ -1,0 +1,7 @@
+namespace QuavoVan
+{
+    public interface IColliderSize
+    {
+        ColliderType GetColliderType();
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuavoVan
+{
+    public interface IHealCalculator
+    {
+        float CalculateHeal(float heal, IArenaAttackableEntity attackableEntity);
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuavoVan
+{
+    public interface IPowerUpEntityData : IArenaEntityData
+    {
+        string ID { get; }
+        string PowerUpBuffID { get; }
+    }
+}

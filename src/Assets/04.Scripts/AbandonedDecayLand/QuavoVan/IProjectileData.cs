@@ -1,0 +1,7 @@
+namespace QuavoVan
+{
+    public interface IProjectileData : IArenaEntityData
+    {
+        string ID { get; }
+    }
+}

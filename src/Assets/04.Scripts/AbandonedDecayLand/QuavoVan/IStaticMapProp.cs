@@ -1,0 +1,8 @@
+namespace QuavoVan
+{
+    public interface IStaticMapProp
+    {
+        bool Walkable { get; }
+        bool PreventBulletGoThrough { get; }
+    }
+}

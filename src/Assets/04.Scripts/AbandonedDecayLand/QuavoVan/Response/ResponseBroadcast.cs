@@ -1,0 +1,9 @@
+using FishNet.Broadcast;
+
+namespace QuavoVan
+{
+    public struct ResponseBroadcast : IBroadcast
+    {
+        public bool Passed;
+    }
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+using QuavoVan.CoreGameplay;
+
+namespace QuavoVan.SolePvpGameplay
+{
+    public class PowerUpDropPlaceHolder : PropPlaceHolder
+    {
+        [Space]
+        public string[] powerUpIdsShouldDrop;
+    }
+}

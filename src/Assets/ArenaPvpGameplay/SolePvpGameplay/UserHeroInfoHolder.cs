@@ -1,0 +1,9 @@
+using UnityEngine;
+using FishNet.Object;
+
+namespace QuavoVan.SolePvpGameplay
+{
+    public class UserHeroInfoHolder : NetworkBehaviour
+    {
+    }
+}

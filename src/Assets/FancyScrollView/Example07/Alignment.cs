@@ -1,0 +1,9 @@
+namespace FancyScrollView.Example07
+{
+    enum Alignment
+    {
+        Upper = 0,
+        Middle = 1,
+        Lower = 2
+    }
+}

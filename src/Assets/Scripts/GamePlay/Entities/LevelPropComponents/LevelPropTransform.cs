@@ -1,0 +1,48 @@
+namespace QuavoVan.CoreGameplay
+{
+    using UnityEngine;
+
+    public class LevelPropTransform : AEntityTransform
+    {
+        public override Vector3 Position => transform.position;
+
+        public override Quaternion Rotation => transform.rotation;
+
+        public override Vector3 FaceDirection => transform.forward;
+
+        public override void AIWarpPosition(Vector3 position)
+        {
+
+        }
+
+        public override Transform GetTransform()
+        {
+            return transform;
+        }
+
+        public override void MoveDirection(Vector3 direction, float speed)
+        {
+
+        }
+
+        public override void MoveToPosition(Vector3 destination, float speed)
+        {
+
+        }
+
+        public override void RotateTo(Quaternion rotation, float speed)
+        {
+
+        }
+
+        public override void SetPosition(Vector3 position)
+        {
+            transform.position = position;
+        }
+
+        public override void SetRotation(Quaternion rotation)
+        {
+            transform.rotation = rotation;
+        }
+    }
+}

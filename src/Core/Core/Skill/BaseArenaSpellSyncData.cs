@@ -1,0 +1,8 @@
+namespace QuavoVan.CoreGameplay
+{
+    public class BaseArenaSpellSyncData
+    {
+        public string spellId;
+        public ArenaCharacter spellOwner;
+    }
+}

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using FF.NetworkBridge;
+using FishNet.Component.Ownership;
+using FishNet.Connection;
+using FishNet.Managing;
+using FishNet.Object;
+using FishNet.Transporting;
+using UnityEngine;
+
+namespace QuavoVan.CoreGameplay
+{
+    // This is the structure that is synced between 2 ends.
+    public class CharacterStatSyncData
+    {
+        public Dictionary<int, float> syncValue;
+
+        public CharacterStatSyncData()
+        {
+            syncValue = new Dictionary<int, float>();
+        }
+    }
+
+    public class CharacterStatsController : ACharacterStatController
+    {
+        #region Members
+
+        // Acts like a little database in server side
+        private Dictionary<CharacterStatType, CharacterStat> serverValues = new Dictionary<CharacterStatType, CharacterStat>();
+        
+        // Acts like a little database in client side
+        private Dictionary<CharacterStatType, float> clientValues = new Dictionary<CharacterStatType, float>();
+
+        #endregion // Members
+
+        #region Methods
+
+        public override void OnStartClient()
+        {
+            base.OnStartClient();
+            
+            // This is where we want a drop players into synced data state
+            // Client requests a sync data request from server, in a form of executing 1 to 1 RPC 
+            ServerRequestSyncData(base.LocalConnection);
+        }
+
+        [ServerRpc(RequireOwnership = false)] // Since this component is owned by server, we have to disable this protection, to allow client sent request.
+        private void ServerRequestSyncData(NetworkConnection connection)
+        {
+            ServerSyncData(connection);
+        }
+
+        private void ServerSyncData(NetworkConnection connection)
+        {
+            // Server rpc send a command to inspected client, which is the connection here
+            // This command should contain out sync data
+            TargetRpcSyncData(connection, CreateStatSyncData());
+        }
+
+        [TargetRpc]
+        private void TargetRpcSyncData(NetworkConnection connection, CharacterStatSyncData syncData) => DoSyncData(syncData);
+        
+        private void DoSyncData(CharacterStatSyncData syncData)
+        {
+            foreach (var syncValue in syncData.syncValue)
+            {
+                // Check existed key in client table
+                // Because player may request a resync in case they lost connection and reconnected
+                if(clientValues.ContainsKey((CharacterStatType)syncValue.Key))
+                {
+                    // Then set the new value
+                    clientValues[((CharacterStatType)syncValue.Key)] = syncValue.Value;
+                }
+                else
+                {
+                    // Otherwise add a fresh value
+                    clientValues.Add((CharacterStatType)syncValue.Key, syncValue.Value);
+                }
+                
+                Debug.Log($"sync stats: {(CharacterStatType)syncValue.Key} {clientValues[((CharacterStatType)syncValue.Key)]}");
+            }
+        }
+        
+        // This is where starts creating a "sync data" in a way of a dictionary, key-value pair as we all know
+        private CharacterStatSyncData CreateStatSyncData()
+        {
+            // Create empty object
+            var data = new CharacterStatSyncData();
+            
+            // Go through character stat type enum
+            foreach (CharacterStatType statType in Enum.GetValues(typeof(CharacterStatType)))
+            {
+                // Populate the data
+                data.syncValue.Add((int)statType, GetStatTotal(statType));
+            }
+            
+            // Populate, in mind how bandwidth will increase based on how many data we add to this struct
+            return data;
+        }
+
+        public override void Initialize(ICharacterBaseStatData statData)
+        {
+            this.serverValues = new Dictionary<CharacterStatType, CharacterStat>()
+            {
+                {CharacterStatType.HP,              new CharacterStat(statData.HP,              0f, 99999, StatCalculatingType.FlatOnly)},
+                {CharacterStatType.ATK,             new CharacterStat(statData.ATK,             0f, 99999, StatCalculatingType.FlatOnly)},
+                {CharacterStatType.DEF,             new CharacterStat(statData.DEF,             0f, 99999, StatCalculatingType.FlatOnly)},
+                {CharacterStatType.EvadeRate,       new CharacterStat(statData.EvadeRate,       0f, 0.8f,  StatCalculatingType.FloatPercentAsDivider)},
+                {CharacterStatType.CritRate,        new CharacterStat(statData.CritRate,        0f, 0.8f,  StatCalculatingType.FloatPercentAsDivider)},
+                {CharacterStatType.CritDmgRate,     new CharacterStat(statData.CritDmgRate,     1.5f, 4f,  StatCalculatingType.FloatPercentAsDivider)},
+                {CharacterStatType.MoveSpeed,       new CharacterStat(statData.MoveSpeed,       0.5f, 5f,  StatCalculatingType.FlatOnly)},
+                {CharacterStatType.AtkSpeed,        new CharacterStat(statData.AttackSpeed,     0.1f, 3f,  StatCalculatingType.FloatPercentAsDivider)},
+                {CharacterStatType.HpRegen,         new CharacterStat(statData.HpRegen,         0f,   1000,StatCalculatingType.FlatOnly)},
+                {CharacterStatType.Reload_Speed,    new CharacterStat(statData.ReloadSpeed,     0.1f, 2f,  StatCalculatingType.FloatPercentAsAdditive)},
+                {CharacterStatType.SkillCdRate,     new CharacterStat(statData.HeroSkillCdRate, 1f,   2f,  StatCalculatingType.FloatPercentAsAdditive)},
+                {CharacterStatType.MaxHpPercentRegen,   new CharacterStat(statData.MaxHpPercentRegen,   0f,   9999, StatCalculatingType.FlatOnly)},
+                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           3f,   0f, StatCalculatingType.FloatPercentAsDivider)},
+                {CharacterStatType.HealingModify,       new CharacterStat(statData.HealingModify,       1.5f, 4f, StatCalculatingType.FloatPercentAsDivider)},
+                {CharacterStatType.TurnSpeed,           new CharacterStat(statData.TurnSpeed,           0f,   30, StatCalculatingType.FlatOnly)},
+            };
+        }
+
+        public override void AddStatModifier(CharacterStatModifier modifier)
+        {
+            // Server modify the value, which means a "write" access to database
+            if (!serverValues.TryGetValue(modifier.stat, out var stat)) return;
+            
+            // Apply the modifier
+            stat.AddModifier(modifier.baseValue, modifier.flatBonus, modifier.percentBonus);
+            
+            if (modifier.stat != CharacterStatType._None)
+            {
+                RaiseOnStatsChanged();
+            }
+            
+            // Sync to all clients
+            if (IsServer)
+            {
+                // Create an temporary data with only one tick modified
+                var data = new CharacterStatSyncData();
+                data.syncValue.Add((int)modifier.stat, stat.GetTotal());
+                
+                // Sync them all with rpc
+                ClientRpcSyncValues(data);
+            }
+        }
+        
+        [ObserversRpc] // So all clients gonna run this function, as being instructed by server. Read more documents from FishNet about Rpc and their patterns.
+        private void ClientRpcSyncValues(CharacterStatSyncData syncData) => DoSyncData(syncData);
+        
+        public override void AddStatModifiers(IEnumerable<CharacterStatModifier> modifiers)
+        {
+            foreach (var modifier in modifiers)
+            {
+                AddStatModifier(modifier);
+            }
+        }
+
+        public override void RemoveStatModifier(CharacterStatModifier modifier)
+        {
+            if (!serverValues.TryGetValue(modifier.stat, out var stat)) return;
+            stat.RemoveModifier(modifier.baseValue, modifier.flatBonus, modifier.percentBonus);
+            
+            if (modifier.stat != CharacterStatType._None)
+            {
+                RaiseOnStatsChanged();
+            }
+            
+            // Please note this part is mostly identical to the last function, I just wish to preserve readability. Performance doesn't matter in this case.
+            // Sync to all clients
+            if (IsServer)
+            {
+                // Create an temporary data with only one tick modified
+                var data = new CharacterStatSyncData();
+                data.syncValue.Add((int)modifier.stat, stat.GetTotal());
+                
+                // Sync them all with rpc
+                ClientRpcSyncValues(data);
+            }
+        }
+
+        public override void RemoveStatModifiers(IEnumerable<CharacterStatModifier> modifiers)
+        {
+            foreach (var modifier in modifiers)
+            {
+                RemoveStatModifier(modifier);
+            }
+        }
+
+        public override float GetStatTotal(CharacterStatType type)
+        {
+            if (type == CharacterStatType._None) return 0;
+            
+            // This one is trivial butFYE, for server client it's okay to read database.
+            if (IsServer)
+            {
+                return serverValues[type].GetTotal();
+            }
+            
+            // read value from client
+            return clientValues.TryGetValue(type, out var value) ? value : 0;
+        }
+
+        public override float GetStatBaseValue(CharacterStatType type)
+        {
+            if (type == CharacterStatType._None) return 0;
+            
+            return IsServer ? serverValues[type].BaseValue : 0;
+        }
+        #endregion // Methods
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuavoVan
+{
+    public interface IGameData
+    {
+        int GameId { get; }
+    }
+}

@@ -1,0 +1,4 @@
+namespace QuavoVan.CoreGameplay
+{
+    public delegate void OnPowerUpCountChanged(int count);
+}

@@ -1,0 +1,7 @@
+namespace QuavoVan.CoreGameplay
+{
+    public enum RangeAttackSpellState
+    {
+        Reload = 201
+    }
+}

@@ -1,0 +1,9 @@
+namespace QuavoVan.CoreGameplay
+{
+    using UnityEngine;
+
+    public abstract class ABuffEffectCreator : ScriptableObject, IArenaBuffEffectCreator
+    {
+        public abstract IArenaBuffEffect CreateEffect();
+    }
+}

@@ -1,0 +1,7 @@
+namespace QuavoVan.CoreGameplay
+{
+    public class HeroSyncData : CharacterSyncData
+    {
+        public string equippedWeaponId;
+    }
+}

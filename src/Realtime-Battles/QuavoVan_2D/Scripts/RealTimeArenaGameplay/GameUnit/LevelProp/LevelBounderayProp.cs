@@ -1,0 +1,7 @@
+using UnityEngine;
+namespace QuavoVan.CoreGameplay
+{
+    public class LevelBoundary : HardProp
+    {
+    }
+}

@@ -1,0 +1,8 @@
+namespace QuavoVan
+{
+    public enum NetworkEventID
+    {
+        NetworkPlayerDisconnect,
+        UserActionInput
+    }
+}

@@ -1,0 +1,13 @@
+using ScriptableObjectArchitecture;
+using UnityEngine;
+
+namespace QuavoVan.CoreGameplay
+{
+    [CreateAssetMenu(
+        fileName = "ScriptableCharacterControllers",
+        menuName = "Arena/CoreGameplay/Controllers/ScriptableListCharacterController")]
+    public class ScriptableListCharacterController : Collection<ArenaCharacter>
+    {
+        
+    }
+}

@@ -1,0 +1,13 @@
+using ScriptableObjectArchitecture;
+using UnityEngine;
+
+namespace QuavoVan.CoreGameplay
+{
+    [CreateAssetMenu(
+        fileName = "ScriptableListPropData",
+        menuName = "Arena/CoreGameplay/Collection/ScriptableListPropData")]
+    public class ScriptableListPropData : Collection<ScriptableBaseMapPropData>
+    {
+        
+    }
+}

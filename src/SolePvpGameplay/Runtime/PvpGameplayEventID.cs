@@ -1,0 +1,10 @@
+namespace QuavoVan.SolePvpGameplay
+{
+    public enum PvpGameplayEventID
+    {
+        OpenWindow,
+        CloseWindow,
+        UIPetoAliveCountUpdate,
+        UIShowKillLog
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+namespace QuavoVan.CoreGameplay
+{
+    public class PropPlaceHolder : MonoBehaviour
+    {
+        public string shouldReplacePropId;
+        public int propSkinId = 1;
+    }
+}
