@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FF.NetworkBridge;
 using FishNet.Managing.Logging;
 using UnityEngine;
 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using FF.NetworkBridge;
 using FishNet.Component.Ownership;
 using FishNet.Connection;
 using FishNet.Managing;
@@ -102,21 +101,21 @@ namespace QuavoVan.CoreGameplay
         {
             this.serverValues = new Dictionary<CharacterStatType, CharacterStat>()
             {
-                {CharacterStatType.HP,              new CharacterStat(statData.HP,              0f, 99999, StatCalculatingType.FlatOnly)},
-                {CharacterStatType.ATK,             new CharacterStat(statData.ATK,             0f, 99999, StatCalculatingType.FlatOnly)},
-                {CharacterStatType.DEF,             new CharacterStat(statData.DEF,             0f, 99999, StatCalculatingType.FlatOnly)},
-                {CharacterStatType.EvadeRate,       new CharacterStat(statData.EvadeRate,       0f, 0.8f,  StatCalculatingType.FloatPercentAsDivider)},
-                {CharacterStatType.CritRate,        new CharacterStat(statData.CritRate,        0f, 0.8f,  StatCalculatingType.FloatPercentAsDivider)},
-                {CharacterStatType.CritDmgRate,     new CharacterStat(statData.CritDmgRate,     1.5f, 4f,  StatCalculatingType.FloatPercentAsDivider)},
-                {CharacterStatType.MoveSpeed,       new CharacterStat(statData.MoveSpeed,       0.5f, 5f,  StatCalculatingType.FlatOnly)},
-                {CharacterStatType.AtkSpeed,        new CharacterStat(statData.AttackSpeed,     0.1f, 3f,  StatCalculatingType.FloatPercentAsDivider)},
-                {CharacterStatType.HpRegen,         new CharacterStat(statData.HpRegen,         0f,   1000,StatCalculatingType.FlatOnly)},
-                {CharacterStatType.Reload_Speed,    new CharacterStat(statData.ReloadSpeed,     0.1f, 2f,  StatCalculatingType.FloatPercentAsAdditive)},
-                {CharacterStatType.SkillCdRate,     new CharacterStat(statData.HeroSkillCdRate, 1f,   2f,  StatCalculatingType.FloatPercentAsAdditive)},
-                {CharacterStatType.MaxHpPercentRegen,   new CharacterStat(statData.MaxHpPercentRegen,   0f,   9999, StatCalculatingType.FlatOnly)},
-                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           3f,   0f, StatCalculatingType.FloatPercentAsDivider)},
-                {CharacterStatType.HealingModify,       new CharacterStat(statData.HealingModify,       1.5f, 4f, StatCalculatingType.FloatPercentAsDivider)},
-                {CharacterStatType.TurnSpeed,           new CharacterStat(statData.TurnSpeed,           0f,   30, StatCalculatingType.FlatOnly)},
+                {CharacterStatType.HP,              new CharacterStat(statData.HP,              0f, 99999, StatCalculatingType.Normal)},
+                {CharacterStatType.ATK,             new CharacterStat(statData.ATK,             0f, 99999, StatCalculatingType.Normal)},
+                {CharacterStatType.DEF,             new CharacterStat(statData.DEF,             0f, 99999, StatCalculatingType.Normal)},
+                {CharacterStatType.EvadeRate,       new CharacterStat(statData.EvadeRate,       0f, 0.8f,  StatCalculatingType.Rate)},
+                {CharacterStatType.CritRate,        new CharacterStat(statData.CritRate,        0f, 0.8f,  StatCalculatingType.Rate)},
+                {CharacterStatType.CritDmgRate,     new CharacterStat(statData.CritDmgRate,     1.5f, 4f,  StatCalculatingType.Rate)},
+                {CharacterStatType.MoveSpeed,       new CharacterStat(statData.MoveSpeed,       0.5f, 5f,  StatCalculatingType.Normal)},
+                {CharacterStatType.AtkSpeed,        new CharacterStat(statData.AttackSpeed,     0.1f, 3f,  StatCalculatingType.Rate)},
+                {CharacterStatType.HpRegen,         new CharacterStat(statData.HpRegen,         0f,   1000,StatCalculatingType.Normal)},
+                {CharacterStatType.Reload_Speed,    new CharacterStat(statData.ReloadSpeed,     0.1f, 2f,  StatCalculatingType.TimeReduce)},
+                {CharacterStatType.SkillCdRate,     new CharacterStat(statData.HeroSkillCdRate, 1f,   2f,  StatCalculatingType.TimeReduce)},
+                {CharacterStatType.MaxHpPercentRegen,   new CharacterStat(statData.MaxHpPercentRegen,   0f,   9999, StatCalculatingType.Normal)},
+                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           3f,   0f, StatCalculatingType.Rate)},
+                {CharacterStatType.HealingModify,       new CharacterStat(statData.HealingModify,       1.5f, 4f, StatCalculatingType.Rate)},
+                {CharacterStatType.TurnSpeed,           new CharacterStat(statData.TurnSpeed,           0f,   30, StatCalculatingType.Normal)},
             };
         }
 
@@ -128,7 +127,7 @@ namespace QuavoVan.CoreGameplay
             // Apply the modifier
             stat.AddModifier(modifier.baseValue, modifier.flatBonus, modifier.percentBonus);
             
-            if (modifier.stat != CharacterStatType._None)
+            if (modifier.stat != CharacterStatType.Undefined)
             {
                 RaiseOnStatsChanged();
             }
@@ -161,7 +160,7 @@ namespace QuavoVan.CoreGameplay
             if (!serverValues.TryGetValue(modifier.stat, out var stat)) return;
             stat.RemoveModifier(modifier.baseValue, modifier.flatBonus, modifier.percentBonus);
             
-            if (modifier.stat != CharacterStatType._None)
+            if (modifier.stat != CharacterStatType.Undefined)
             {
                 RaiseOnStatsChanged();
             }
@@ -189,7 +188,7 @@ namespace QuavoVan.CoreGameplay
 
         public override float GetStatTotal(CharacterStatType type)
         {
-            if (type == CharacterStatType._None) return 0;
+            if (type == CharacterStatType.Undefined) return 0;
             
             // This one is trivial butFYE, for server client it's okay to read database.
             if (IsServer)
@@ -203,7 +202,7 @@ namespace QuavoVan.CoreGameplay
 
         public override float GetStatBaseValue(CharacterStatType type)
         {
-            if (type == CharacterStatType._None) return 0;
+            if (type == CharacterStatType.Undefined) return 0;
             
             return IsServer ? serverValues[type].BaseValue : 0;
         }

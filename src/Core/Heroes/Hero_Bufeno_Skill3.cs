@@ -30,7 +30,7 @@ namespace QuavoVan.CoreGameplay
         {
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
-            ChangeState(SPELL_STATE_CHANNELING);
+            ChangeState((int)BaseSpellState.Channeling);
         }
         protected override void ChangeToChanneling()
         {

@@ -42,7 +42,7 @@ namespace QuavoVan.CoreGameplay
         
         protected override void FinishCast()
         {
-            ChangeState(SPELL_STATE_CHANNELING);
+            ChangeState((int)BaseSpellState.Channeling);
         }
         
         protected override void ChangeToChanneling()
@@ -75,7 +75,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override async void FinishChannel()
         {
-            ChangeState(SPELL_STATE_END);
+            ChangeState((int)BaseSpellState.Cooldown);
             FinishDash();
             PlayFinishChannelAnimation();
             await UniTask.Delay(100);

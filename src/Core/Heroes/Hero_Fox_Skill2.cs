@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cysharp.Threading.Tasks;
 using System.Linq;
-using Helper.Interfaces;
 using Helper.Math;
 using KinematicCharacterController.Examples;
 using UnityEngine;
@@ -65,7 +64,7 @@ namespace QuavoVan.CoreGameplay
 
         public override void Interrupt()
         {
-            if (CurrentState == SPELL_STATE_CASTING)
+            if (CurrentState == (int)BaseSpellState.Casting)
             {
                 if (castFrameTriggered)
                 {
@@ -73,7 +72,7 @@ namespace QuavoVan.CoreGameplay
                     SpellOwner.RemoveStatusModifier(Const.LOCK_ROTATION_STATUS);
                 }
             }
-            ChangeState(SPELL_STATE_END);
+            ChangeState((int)BaseSpellState.Cooldown);
         }
         
         protected virtual void ApplyEffectSelf()

@@ -1,4 +1,3 @@
-using FF.NetworkBridge;
 using FishNet.Object;
 using UnityEngine;
 

@@ -1,7 +1,7 @@
 namespace QuavoVan.CoreGameplay
 {
-    public enum RangeAttackSpellState
+    public static class RangeAttackSpellState
     {
-        Reload = 201
+        public const int Reload = 201;
     }
 }

@@ -97,7 +97,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual bool CanPressDown()
         {
-            return Spell.CurrentState == (int)BaseSpellState.Ready;
+            return Spell.CurrentState == (int)BaseSpellState.Idle;
         }
         public virtual void OnPointerDown(PointerEventData eventData)
         {

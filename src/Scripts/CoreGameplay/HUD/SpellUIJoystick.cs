@@ -44,7 +44,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual bool CanDrag()
         {
-            return Spell.CurrentState == (int)BaseSpellState.Ready;
+            return Spell.CurrentState == (int)BaseSpellState.Idle;
         }
 
         public virtual void OnDrag(PointerEventData eventData)

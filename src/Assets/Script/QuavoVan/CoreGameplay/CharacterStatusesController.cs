@@ -101,7 +101,7 @@ namespace QuavoVan.CoreGameplay
 
         public override bool GetStatusValue(CharacterStatusType status)
         {
-            if (status == CharacterStatusType.None)
+            if (status == CharacterStatusType.Undefined)
             {
                 return false;
             }
@@ -121,7 +121,7 @@ namespace QuavoVan.CoreGameplay
 
         public override async Task<bool> GetStatusValueAsync(CharacterStatusType status)
         {
-            if (status == CharacterStatusType.None)
+            if (status == CharacterStatusType.Undefined)
             {
                 return false;
             }

@@ -33,11 +33,11 @@ namespace QuavoVan.CoreGameplay
         }
         public override bool AbleToRecast()
         {
-            return currentState == (int)CharacterSpellState.Channeling && !isFinishSkill;
+            return currentState == (int)BaseSpellState.Channeling && !isFinishSkill;
         }
         public override void Execute(Vector3 inputDirection, IArenaEntity inputTarget = null)
         {
-            if (currentState == (int)CharacterSpellState.Channeling && !isFinishSkill)
+            if (currentState == (int)BaseSpellState.Channeling && !isFinishSkill)
             {
                 SwitchOrbitRadius();
                 return;
@@ -46,8 +46,8 @@ namespace QuavoVan.CoreGameplay
         }
         public override bool CanCast()
         {
-            return (currentState == (int)CharacterSpellState.Idle
-            || (currentState == (int)CharacterSpellState.Channeling && !isFinishSkill))
+            return (currentState == (int)BaseSpellState.Idle
+            || (currentState == (int)BaseSpellState.Channeling && !isFinishSkill))
             && !this.IsLocked;
         }
         protected override void ProcessExecuteData(Vector3 inputDirection, IArenaEntity inputTarget = null)
@@ -72,7 +72,7 @@ namespace QuavoVan.CoreGameplay
         {
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
-            ChangeState((int)CharacterSpellState.Channeling);
+            ChangeState((int)BaseSpellState.Channeling);
         }
         protected override void ChangeToChanneling()
         {
@@ -99,7 +99,7 @@ namespace QuavoVan.CoreGameplay
                 jackHero.ShowHead();
                 jackHead.SetRemoved();
                 jackHero.UnlockSkills();
-                ChangeState((int)CharacterSpellState.Finishing);
+                ChangeState((int)BaseSpellState.Cooldown);
             }
         }
         protected override void FinishChannel()
@@ -207,11 +207,11 @@ namespace QuavoVan.CoreGameplay
         public override void Interrupt()
         {
             base.Interrupt();
-            if (currentState == (int)CharacterSpellState.Casting && !castFrameTriggered)
+            if (currentState == (int)BaseSpellState.Casting && !castFrameTriggered)
             {
                 CheckAndUnlockCastMovement();
                 CheckAndUnlockCastRotation();
-                ChangeState((int)CharacterSpellState.Finishing);
+                ChangeState((int)BaseSpellState.Cooldown);
             }
         }
     }

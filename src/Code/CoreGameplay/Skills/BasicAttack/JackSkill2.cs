@@ -67,7 +67,7 @@ namespace QuavoVan.CoreGameplay
         {
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
-            ChangeState((int)CharacterSpellState.Channeling);
+            ChangeState((int)BaseSpellState.Channeling);
         }
         protected override void ChannelingUpdate(float delta)
         {

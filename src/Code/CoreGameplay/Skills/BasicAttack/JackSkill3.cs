@@ -35,7 +35,7 @@ namespace QuavoVan.CoreGameplay
         {
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
-            ChangeState((int)CharacterSpellState.Channeling);
+            ChangeState((int)BaseSpellState.Channeling);
         }
         protected override void ChangeToChanneling()
         {

@@ -43,7 +43,7 @@ namespace QuavoVan.CoreGameplay
             DoShowBulletBar(isShowBulletBar, rangeAttackSpell);
         }
 
-        public void ShowBulletBar(bool value, RangeAttackSpell spell)
+        public void ShowBulletBar(bool value, RangeAttackSpell spell = null)
         {
             this.isShowBulletBar = value;
             this.rangeAttackSpell = spell;

@@ -20,6 +20,7 @@ namespace QuavoVan.CoreGameplay
         protected int               maxBulletCount;
         protected int               currentReloadTime;
         [SyncVar] public int        currentBulletCount;
+        public int SyncAccessor_currentBulletCount => currentBulletCount;
 
         protected Dictionary<IArenaProjectile, SpellExecuteData> rangeExecuteDatas = new Dictionary<IArenaProjectile, SpellExecuteData>();
 
@@ -109,7 +110,7 @@ namespace QuavoVan.CoreGameplay
         protected virtual void FinishReload()
         {
             this.SpellOwner.SetCastingSpell(null);
-            ChangeState(SpellState.Idle);
+            ChangeState((int)NormalAttackSpellState.Idle);
         }
 
         protected override void TriggerCast()
@@ -261,7 +262,7 @@ namespace QuavoVan.CoreGameplay
             }
             else
             {
-                this.ChangeState(SpellState.Cast_End);                
+                this.ChangeState((int)NormalAttackSpellState.Cooldown);                
             }
         }
 

@@ -1,13 +1,6 @@
-using QuavoVan.CoreGameplay.Cutscene;
-using QuavoVan.Helper.Manager;
-using QuavoVan.Helper.Vfx;
-using QuavoVan.Helper.Voice;
-using QuavoVan.UI;
-using QuavoVan.UI.Popup;
 using FishNet;
 using FishNet.Connection;
 using FishNet.Object;
-using Spell;
 using System;
 using System.Collections.Generic;
 using System.Linq;

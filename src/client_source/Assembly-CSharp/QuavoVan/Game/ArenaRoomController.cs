@@ -165,6 +165,11 @@ namespace QuavoVan
             Application.Quit(gameResult.GameReturn);
         }
 
+        protected virtual Task<IGameResult> GameLoop(int gameId)
+        {
+            return gameController.StartGame(gameData);
+        }
+
         public virtual void StopRoom()
         {
             Dispose();

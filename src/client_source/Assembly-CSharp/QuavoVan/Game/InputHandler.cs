@@ -1,5 +1,4 @@
 using System;
-using Joystick;
 using UnityEngine;
 
 namespace QuavoVan

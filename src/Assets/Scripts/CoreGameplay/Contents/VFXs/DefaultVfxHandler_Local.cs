@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BehaviourTree;
 using CombatSystem.Core;
 using UnityEngine;
 

@@ -3,8 +3,6 @@ using FishNet.Object;
 
 namespace QuavoVan
 {
-    public delegate void OnStatsChanged();
-    
     public abstract class ACharacterStatController : NetworkBehaviour, ICharacterStats
     {
         public event OnStatsChanged onStatsChanged;

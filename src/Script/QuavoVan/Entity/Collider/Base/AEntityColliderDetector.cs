@@ -2,9 +2,6 @@ using UnityEngine;
 
 namespace QuavoVan
 {
-    public delegate void OnCollision(Collision collision, IEntityColliderDetector detector);
-    public delegate void OnTrigger(Collider collider, IEntityColliderDetector detector);
-    
     public abstract class AEntityColliderDetector : MonoBehaviour, IEntityColliderDetector
     {
         public event OnCollision onCollisionEnter;

@@ -2,7 +2,6 @@ using UnityEngine;
 using CombatSystem.Core;
 using FishNet.Serializing;
 using Cysharp.Threading.Tasks;
-using Parameters;
 
 namespace QuavoVan.CoreGameplay
 {

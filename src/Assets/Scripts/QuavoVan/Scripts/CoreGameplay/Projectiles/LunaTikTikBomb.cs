@@ -68,7 +68,7 @@ namespace QuavoVan.CoreGameplay
             }
 
             Transform.MoveToPosition(targetPosition, CurrentSpeed);
-            RotateTo(MathHelper.ConvertDirectionToQuaterionOXZ(targetPosition - Transform.Position));
+            RotateTo(MathHelper.ConvertDirectionToQuaterionOXZ(targetPosition - Transform.Position), CurrentSpeed);
         }
 
         private void GoToTargetUpdate(float delta)
@@ -93,7 +93,7 @@ namespace QuavoVan.CoreGameplay
             }
 
             Transform.MoveToPosition(targetPosition, CurrentSpeed);
-            RotateTo(MathHelper.ConvertDirectionToQuaterionOXZ(targetPosition - Transform.Position));
+            RotateTo(MathHelper.ConvertDirectionToQuaterionOXZ(targetPosition - Transform.Position), CurrentSpeed);
         }
 
         public override bool CanMove()

@@ -3,7 +3,6 @@ namespace QuavoVan.CoreGameplay
     using FishNet.Object;
     using FishNet.Connection;
     using UnityEngine;
-    using Protocol.ArenaSimulatorShare;
 
     public class JackHero : ArenaHero
     {

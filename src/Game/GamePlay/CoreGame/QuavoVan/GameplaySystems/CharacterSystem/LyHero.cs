@@ -3,7 +3,6 @@ namespace QuavoVan.CoreGameplay
     using FishNet.Object;
     using FishNet.Connection;
     using UnityEngine;
-    using Protocol.ArenaSimulatorShare;
     using System;
 
     public class LyHero : ArenaHero

@@ -1,6 +1,4 @@
 using System.Collections.Generic;
-using QuavoVan.Effects;
-using Helper.Containers;
 using Helper.Math;
 using UnityEngine;
 

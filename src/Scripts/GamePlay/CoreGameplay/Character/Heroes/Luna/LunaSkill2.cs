@@ -149,7 +149,7 @@ namespace QuavoVan.CoreGameplay
         private void ShowExplodeVfx(Vector3 position)
         {
             RaiseShowVfx(new ShowVfxData(
-                    id: lunaSkill2Data.bombExplodeVfxId,
+                    vfxId: lunaSkill2Data.bombExplodeVfxId,
                     position: position,
                     rotation: Quaternion.identity
                 )

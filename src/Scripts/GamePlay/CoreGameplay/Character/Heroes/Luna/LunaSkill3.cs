@@ -88,7 +88,7 @@ namespace QuavoVan.CoreGameplay
         private void ShowAppearVfx(Vector3 position)
         {
             RaiseShowVfx(new ShowVfxData(
-                    id: lunaSkill3Data.appearVfxId,
+                    vfxId: lunaSkill3Data.appearVfxId,
                     position: position,
                     rotation: SpellOwner.Transform.Rotation
                 )
@@ -103,7 +103,7 @@ namespace QuavoVan.CoreGameplay
         private void ShowDisappearVfx(Vector3 position)
         {
             RaiseShowVfx(new ShowVfxData(
-                    id:         lunaSkill3Data.disappearVfxId,
+                    vfxId:         lunaSkill3Data.disappearVfxId,
                     position:   position,
                     rotation:   SpellOwner.Transform.Rotation
                 )

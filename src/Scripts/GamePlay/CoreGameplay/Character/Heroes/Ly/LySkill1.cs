@@ -106,7 +106,7 @@ namespace QuavoVan.CoreGameplay
         {
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
-            ChangeState((int)SpellState.CHANNELING);
+            ChangeState((int)BaseSpellState.Channeling);
         }
 
 

@@ -43,7 +43,7 @@ namespace QuavoVan.CoreGameplay
         private void OnCharacterTakeDamage(IArenaAttackableEntity entity, float damage)
         {
             var currentState = (BaseSpellState)CurrentState;
-            if (currentState == BaseSpellState.CASTING || currentState == BaseSpellState.CHANNELING)
+            if (currentState == BaseSpellState.Casting || currentState == BaseSpellState.Channeling)
             {
                 buffedVirtualHp = Mathf.Max(0, buffedVirtualHp - damage);
                 if (buffedVirtualHp == 0)
@@ -64,7 +64,7 @@ namespace QuavoVan.CoreGameplay
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
             SpellOwner.SetCastingSpell(null);
-            ChangeState((int)SpellState.CHANNELING);
+            ChangeState((int)BaseSpellState.Channeling);
         }
 
         protected override void FinishChannel()
@@ -97,7 +97,7 @@ namespace QuavoVan.CoreGameplay
         {
             RaiseShowVfx(
                 new ShowVfxData(
-                    id: lySkill2Data.vfxShieldId,
+                    vfxId: lySkill2Data.vfxShieldId,
                     position: SpellOwner.Transform.Position,
                     rotation: Quaternion.identity,
                     spellOwner,

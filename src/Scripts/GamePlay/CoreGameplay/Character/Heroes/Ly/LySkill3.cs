@@ -70,7 +70,7 @@ namespace QuavoVan.CoreGameplay
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
             SpellOwner.SetCastingSpell(null);
-            ChangeState((int)SpellState.CHANNELING);
+            ChangeState((int)BaseSpellState.Channeling);
         }
 
         protected override void FinishChannel()
@@ -79,7 +79,7 @@ namespace QuavoVan.CoreGameplay
             CheckAndUnlockChannelMovement();
             CheckAndUnlockChannelRotation();
             ApplyEffect(false);
-            ChangeState((int)SpellState.FINISHED);
+            ChangeState((int)BaseSpellState.Cooldown);
         }
 
         private void ApplyEffect(bool value)

@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenu(fileName = "ActiveBurnVfxEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/ActiveBurnVfxEffectCreator", order = 0)]

@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenuAttribute(fileName = "ActiveFreezeVfxEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/ActiveFreezeVfxEffectCreator", order = 0)]

@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenuAttribute(fileName = "DamageEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/DamageEffectCreator", order = 0)]

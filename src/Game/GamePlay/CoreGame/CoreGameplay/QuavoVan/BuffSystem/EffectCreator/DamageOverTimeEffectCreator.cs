@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenuAttribute(fileName = "DamageOverTimeEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/DamageOverTimeEffectCreator", order = 0)]

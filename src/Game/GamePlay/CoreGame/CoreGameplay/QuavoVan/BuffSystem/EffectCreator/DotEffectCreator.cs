@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenuAttribute(fileName = "DotEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/DotEffectCreator", order = 0)]

@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenuAttribute(fileName = "HealEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/HealEffectCreator", order = 0)]

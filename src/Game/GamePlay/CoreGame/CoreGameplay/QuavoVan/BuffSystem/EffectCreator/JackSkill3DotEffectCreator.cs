@@ -1,6 +1,5 @@
 namespace QuavoVan.CoreGameplay
 {
-    using Protocol.ArenaSimulatorShare;
     using UnityEngine;
 
     [CreateAssetMenuAttribute(fileName = "JackSkill3DotEffectCreator", menuName = "Arena/CoreGameplay/Config/BuffEffect/JackSkill3DotEffectCreator", order = 0)]

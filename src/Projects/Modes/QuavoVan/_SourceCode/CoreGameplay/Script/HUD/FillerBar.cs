@@ -23,4 +23,13 @@ namespace QuavoVan.CoreGameplay
             base.SetPercent(currentValue, maxValue);
         }
     }
+
+    public class VirtualHpFillerBar : FillerBar
+    {
+        // Drawn behind the HP bar, which covers 0..start; the virtual HP shows from start to end (both 0..1).
+        public virtual void SetValue(float start, float end)
+        {
+            filler.fillAmount = Mathf.Clamp01(Mathf.Max(start, end));
+        }
+    }
 }

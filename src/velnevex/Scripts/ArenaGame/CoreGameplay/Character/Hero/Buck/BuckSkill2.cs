@@ -58,7 +58,7 @@ namespace QuavoVan.CoreGameplay
         {
             base.ApplySyncSpellData(data);
             buckSkill2Data = spellData as BuckSkill2Data;
-            if (CurrentState != (int)State.Casting4)
+            if (CurrentState != (int)BaseSpellState.Channeling)
             {
                 SpellOwner.ResetTriggerAnimator(SpellData.CastAnimation);
                 SpellOwner.ResetTriggerAnimator(SpellData.FinishChannelAnimation);
@@ -77,7 +77,7 @@ namespace QuavoVan.CoreGameplay
             CheckAndUnlockCastMovement();
             CheckAndUnlockCastRotation();
             StartDashing();
-            ChangeState((int)State.Casting4);
+            ChangeState((int)BaseSpellState.Channeling);
         }
 
         private void StartDashing()
@@ -135,7 +135,7 @@ namespace QuavoVan.CoreGameplay
 
         protected void Update()
         {
-            if (IsClient && CurrentState == (int)State.Casting4)
+            if (IsClient && CurrentState == (int)BaseSpellState.Channeling)
             {
                 ClientDashUpdate(Time.deltaTime);
             }
@@ -167,7 +167,7 @@ namespace QuavoVan.CoreGameplay
             CheckAndUnlockChannelMovement();
             CheckAndUnlockChannelRotation();
             SpellOwner.SetCastingSpell(null);
-            ChangeState((int)State.Casting5);
+            ChangeState((int)BaseSpellState.Cooldown);
             if (IsServer)
             {
                 ClientRpcFinishChannel();

@@ -1,0 +1,8 @@
+namespace QuavoVan
+{
+    public class AttributeSyncBaseData
+    {
+        public float currentHp;
+        public float currentVirtualHp;
+    }
+}

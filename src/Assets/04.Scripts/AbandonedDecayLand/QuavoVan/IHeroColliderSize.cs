@@ -1,0 +1,6 @@
+namespace QuavoVan
+{
+    public interface IHeroColliderSize : ICapsuleColliderSize
+    {
+    }
+}

@@ -1,0 +1,34 @@
+// Stand-in for UnityEngine.Debug (Unity engine): log messages to the console (standard output).
+using System;
+
+namespace UnityEngine
+{
+    public static class Debug
+    {
+        private static readonly object Gate = new object();
+
+        public static void Log(object message)
+        {
+            Write("", message);
+        }
+
+        public static void LogWarning(object message)
+        {
+            Write("[Warning] ", message);
+        }
+
+        public static void LogError(object message)
+        {
+            Write("[Error] ", message);
+        }
+
+        private static void Write(string prefix, object message)
+        {
+            string text = message == null ? "Null" : message.ToString();
+            lock (Gate)
+            {
+                Console.Out.WriteLine(prefix + text);
+            }
+        }
+    }
+}

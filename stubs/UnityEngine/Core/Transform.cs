@@ -1,0 +1,323 @@
+// Stand-in for UnityEngine.Transform (Unity engine): position/rotation/scale in a parent-child hierarchy.
+using System.Collections;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        internal readonly List<Transform> ChildList = new List<Transform>();
+        private Transform parentTransform;
+        private Vector3 localPositionValue = Vector3.zero;
+        private Quaternion localRotationValue = Quaternion.identity;
+        private Vector3 localScaleValue = Vector3.one;
+
+        internal Transform()
+        {
+        }
+
+        public Vector3 localPosition
+        {
+            get { return localPositionValue; }
+            set { localPositionValue = value; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return localRotationValue; }
+            set { localRotationValue = value; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return localScaleValue; }
+            set { localScaleValue = value; }
+        }
+
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPositionValue : parentTransform.TransformPoint(localPositionValue); }
+            set { localPositionValue = parentTransform == null ? value : parentTransform.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parentTransform == null ? localRotationValue : parentTransform.rotation * localRotationValue; }
+            set
+            {
+                localRotationValue = parentTransform == null ? value : Quaternion.Inverse(parentTransform.rotation) * value;
+            }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        public Vector3 localEulerAngles
+        {
+            get { return localRotationValue.eulerAngles; }
+            set { localRotationValue = Quaternion.Euler(value); }
+        }
+
+        // World scale, ignoring the skew that rotated, non-uniformly scaled parents would add (as Unity's approximation).
+        public Vector3 lossyScale
+        {
+            get { return parentTransform == null ? localScaleValue : Vector3.Scale(parentTransform.lossyScale, localScaleValue); }
+        }
+
+        public Vector3 forward
+        {
+            get { return rotation * Vector3.forward; }
+            set { rotation = Quaternion.LookRotation(value, Vector3.up); }
+        }
+
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+        }
+
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+        }
+
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set { SetParent(value, true); }
+        }
+
+        public Transform root
+        {
+            get { return parentTransform == null ? this : parentTransform.root; }
+        }
+
+        public int childCount
+        {
+            get { return ChildList.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return ChildList[index];
+        }
+
+        public int GetSiblingIndex()
+        {
+            return parentTransform == null ? 0 : parentTransform.ChildList.IndexOf(this);
+        }
+
+        // Finds a descendant by a "Child/Grandchild" path of names.
+        public Transform Find(string n)
+        {
+            if (n == null)
+            {
+                return null;
+            }
+            Transform current = this;
+            foreach (string part in n.Split('/'))
+            {
+                if (part.Length == 0)
+                {
+                    continue;
+                }
+                Transform next = null;
+                foreach (Transform child in current.ChildList)
+                {
+                    if (child.name == part)
+                    {
+                        next = child;
+                        break;
+                    }
+                }
+                if (next == null)
+                {
+                    return null;
+                }
+                current = next;
+            }
+            return current;
+        }
+
+        public bool IsChildOf(Transform parent)
+        {
+            for (Transform current = this; current != null; current = current.parentTransform)
+            {
+                if (ReferenceEquals(current, parent))
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public void SetParent(Transform p)
+        {
+            SetParent(p, true);
+        }
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            if (ReferenceEquals(parent, parentTransform))
+            {
+                return;
+            }
+            if (parent != null && parent.IsChildOf(this))
+            {
+                Debug.LogError("SetParent: a transform cannot become a child of its own descendant (" + name + ")");
+                return;
+            }
+            Vector3 worldPosition = position;
+            Quaternion worldRotation = rotation;
+            Vector3 worldScale = lossyScale;
+            SetParentRaw(parent);
+            if (worldPositionStays)
+            {
+                position = worldPosition;
+                rotation = worldRotation;
+                Vector3 parentScale = parentTransform == null ? Vector3.one : parentTransform.lossyScale;
+                localScaleValue = new Vector3(Divide(worldScale.x, parentScale.x), Divide(worldScale.y, parentScale.y),
+                    Divide(worldScale.z, parentScale.z));
+            }
+            GameObject go = gameObject;
+            if (go != null && go.IsInScene && go.activeInHierarchy)
+            {
+                StandIn.Engine.AwakeTree(go);
+            }
+        }
+
+        // Re-links the hierarchy without touching local values or sending messages.
+        internal void SetParentRaw(Transform parent)
+        {
+            if (parentTransform != null)
+            {
+                parentTransform.ChildList.Remove(this);
+            }
+            parentTransform = parent;
+            if (parent != null)
+            {
+                parent.ChildList.Add(this);
+            }
+        }
+
+        // Takes the place of another Transform on the same GameObject (a RectTransform replacing the Transform).
+        internal void TakeOver(Transform old)
+        {
+            localPositionValue = old.localPositionValue;
+            localRotationValue = old.localRotationValue;
+            localScaleValue = old.localScaleValue;
+            parentTransform = old.parentTransform;
+            if (parentTransform != null)
+            {
+                int index = parentTransform.ChildList.IndexOf(old);
+                parentTransform.ChildList[index] = this;
+            }
+            foreach (Transform child in old.ChildList)
+            {
+                child.parentTransform = this;
+                ChildList.Add(child);
+            }
+            old.ChildList.Clear();
+            old.parentTransform = null;
+        }
+
+        public void SetLocalPositionAndRotation(Vector3 localPosition, Quaternion localRotation)
+        {
+            localPositionValue = localPosition;
+            localRotationValue = localRotation;
+        }
+
+        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
+        {
+            this.position = position;
+            this.rotation = rotation;
+        }
+
+        public Vector3 TransformPoint(Vector3 position)
+        {
+            Vector3 inParent = localRotationValue * Vector3.Scale(localScaleValue, position) + localPositionValue;
+            return parentTransform == null ? inParent : parentTransform.TransformPoint(inParent);
+        }
+
+        public Vector3 InverseTransformPoint(Vector3 position)
+        {
+            Vector3 inParent = parentTransform == null ? position : parentTransform.InverseTransformPoint(position);
+            Vector3 unrotated = Quaternion.Inverse(localRotationValue) * (inParent - localPositionValue);
+            return new Vector3(Divide(unrotated.x, localScaleValue.x), Divide(unrotated.y, localScaleValue.y),
+                Divide(unrotated.z, localScaleValue.z));
+        }
+
+        public Vector3 TransformDirection(Vector3 direction)
+        {
+            return rotation * direction;
+        }
+
+        public Vector3 InverseTransformDirection(Vector3 direction)
+        {
+            return Quaternion.Inverse(rotation) * direction;
+        }
+
+        public Vector3 TransformVector(Vector3 vector)
+        {
+            return TransformPoint(vector) - TransformPoint(Vector3.zero);
+        }
+
+        public Vector3 InverseTransformVector(Vector3 vector)
+        {
+            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
+        }
+
+        public void LookAt(Transform target)
+        {
+            LookAt(target.position);
+        }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            Vector3 direction = worldPosition - position;
+            if (direction.sqrMagnitude > 1e-12f)
+            {
+                rotation = Quaternion.LookRotation(direction, Vector3.up);
+            }
+        }
+
+        // Moves along the transform's own axes (Unity's default Space.Self).
+        public void Translate(Vector3 translation)
+        {
+            position = position + TransformDirection(translation);
+        }
+
+        public void Translate(float x, float y, float z)
+        {
+            Translate(new Vector3(x, y, z));
+        }
+
+        // Rotates around the transform's own axes (Unity's default Space.Self).
+        public void Rotate(Vector3 eulers)
+        {
+            localRotationValue = localRotationValue * Quaternion.Euler(eulers);
+        }
+
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            Rotate(new Vector3(xAngle, yAngle, zAngle));
+        }
+
+        public void Rotate(Vector3 axis, float angle)
+        {
+            localRotationValue = localRotationValue * Quaternion.AngleAxis(angle, axis);
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return new List<Transform>(ChildList).GetEnumerator();
+        }
+
+        private static float Divide(float value, float by)
+        {
+            return by == 0f ? 0f : value / by;
+        }
+    }
+}

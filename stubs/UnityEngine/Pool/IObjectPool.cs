@@ -1,0 +1,14 @@
+// Stand-in for UnityEngine.Pool.IObjectPool<T> (Unity engine): a pool that lends objects and takes them back.
+namespace UnityEngine.Pool
+{
+    public interface IObjectPool<T> where T : class
+    {
+        int CountInactive { get; }
+
+        T Get();
+
+        void Release(T element);
+
+        void Clear();
+    }
+}

@@ -1,0 +1,70 @@
+using QuavoVan;
+using QuavoVan.CoreGameplay;
+using Xunit;
+
+namespace Arena.Tests
+{
+    public class CharacterRuleTests
+    {
+        [Fact]
+        public void StatTotalScalesByPercentAndStaysWithinLimits()
+        {
+            var attack = new CharacterStat(100f, 0f, 200f, StatCalculatingType.Normal);
+            attack.AddModifier(0f, 10f, 0.5f);
+            Assert.Equal(165f, attack.GetTotal());
+
+            attack.AddModifier(0f, 100f, 0f);
+            Assert.Equal(200f, attack.GetTotal());
+
+            attack.RemoveModifier(0f, 110f, 0.5f);
+            Assert.Equal(100f, attack.GetTotal());
+
+            var slow = new CharacterStat(1f, 0.5f, 5f, StatCalculatingType.Normal);
+            slow.AddModifier(0f, 0f, -0.9f);
+            Assert.Equal(0.5f, slow.GetTotal());
+        }
+
+        [Fact]
+        public void TimeReduceStatAddsItsPercentBonus()
+        {
+            var reload = new CharacterStat(1f, 0.1f, 2f, StatCalculatingType.TimeReduce);
+            reload.AddModifier(0f, 0f, 0.25f);
+            Assert.Equal(1.25f, reload.GetTotal());
+        }
+
+        [Fact]
+        public void StatusAndNeedsEveryModifierOrNeedsAny()
+        {
+            var canMove = new CharacterStatus(true, CharacterStatusLogic.And);
+            Assert.True(canMove.GetValue());
+            canMove.AddModifier(false);
+            Assert.False(canMove.GetValue());
+            canMove.RemoveModifier(false);
+            Assert.True(canMove.GetValue());
+
+            var stunned = new CharacterStatus(false, CharacterStatusLogic.Or);
+            stunned.AddModifier(false);
+            Assert.False(stunned.GetValue());
+            stunned.AddModifier(true);
+            Assert.True(stunned.GetValue());
+        }
+
+        [Fact]
+        public void DispatcherDeliversToRegisteredListenersOnly()
+        {
+            var dispatcher = new EventDispatcherT<NetworkEventID>();
+            object received = null;
+            int calls = 0;
+            void Listener(object data) { received = data; calls++; }
+
+            dispatcher.RegisterListener(NetworkEventID.UserActionInput, Listener);
+            dispatcher.PostEvent(NetworkEventID.NetworkPlayerDisconnect, "other");
+            dispatcher.PostEvent(NetworkEventID.UserActionInput, "input");
+            Assert.Equal(("input", 1), (received, calls));
+
+            dispatcher.RemoveListener(NetworkEventID.UserActionInput, Listener);
+            dispatcher.PostEvent(NetworkEventID.UserActionInput, "again");
+            Assert.Equal(1, calls);
+        }
+    }
+}
