@@ -626,7 +626,7 @@ namespace QuavoVan.SolePvpGameplay
                 }
             }
 
-            ServerRpcRequestPlayerReady(player);
+            ServerRpcRequestPlayerReady(player, LocalConnection);
         }
 
         private void SyncPlayersNameBar()
