@@ -183,9 +183,18 @@ namespace StandIn
             }
         }
 
-        // A fresh world: every object destroyed without messages, queues emptied, time at 0, no quit request.
+        // A fresh world: the scene unloaded (OnDestroy on every object, as Unity does), queues emptied, time at 0,
+        // no quit request.
         public static void Reset()
         {
+            foreach (GameObject go in SceneObjects.ToArray())
+            {
+                if (go.transform.parent == null)
+                {
+                    Object.Destroy(go);
+                }
+            }
+            ProcessDestroys();
             foreach (GameObject go in SceneObjects)
             {
                 MarkDestroyed(go);
