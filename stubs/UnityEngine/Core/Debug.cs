@@ -24,7 +24,10 @@ namespace UnityEngine
 
         private static void Write(string prefix, object message)
         {
-            string text = message == null ? "Null" : message.ToString();
+            // An exception is shown as Unity's console line shows it: its type, message and where it was thrown.
+            string text = message is Exception exception
+                ? $"{exception.GetType().FullName}: {exception.Message}{Environment.NewLine}{exception.StackTrace?.Split(Environment.NewLine)[0]}"
+                : message == null ? "Null" : message.ToString();
             lock (Gate)
             {
                 Console.Out.WriteLine(prefix + text);

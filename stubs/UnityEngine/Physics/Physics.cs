@@ -51,7 +51,8 @@ namespace UnityEngine
         // Called by StandIn.Engine once a frame, before Update: finds the overlapping pairs of enabled colliders on active
         // objects and sends OnTriggerEnter/Stay/Exit(Collider) (either side a trigger) or OnCollisionEnter/Stay/Exit(Collision)
         // (both solid; character controllers take part in triggers only) to both objects. A pair that stops overlapping,
-        // or whose collider is disabled, deactivated or destroyed, gets Exit. Unlike Unity, no Rigidbody is required.
+        // or whose collider is disabled, deactivated or destroyed, gets Exit, except that, as in Unity, a trigger pair whose
+        // collider was disabled, deactivated or destroyed gets no OnTriggerExit. Unlike Unity, no Rigidbody is required.
         internal static void Step()
         {
             List<Collider> colliders = ActiveColliders();
@@ -102,6 +103,10 @@ namespace UnityEngine
             {
                 if (!currentByKey.TryGetValue(old.Key, out Contact now) || now.Trigger != old.Trigger)
                 {
+                    if (old.Trigger && (!old.A.IsActiveInWorld || !old.B.IsActiveInWorld))
+                    {
+                        continue;
+                    }
                     Send(old, old.Trigger ? "OnTriggerExit" : "OnCollisionExit");
                 }
             }

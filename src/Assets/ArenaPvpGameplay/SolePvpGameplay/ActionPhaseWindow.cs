@@ -72,7 +72,7 @@ namespace QuavoVan.SolePvpGameplay
 
         public void ShowKillLog(ShowKillLogData data)
         {
-            textKillLog.text = $"{data.suspectUserName} ({data.heroSuspectId}) killed {data.victimUserName} ({data.heroVictimId})";
+            textKillLog.text = $"{data.suspectUserName} killed {data.victimUserName}";
         }
 
         private void CastSpell(int index, Vector2 direction)

@@ -16,6 +16,7 @@ namespace QuavoVan.SolePvpGameplay
         {
             textResult.text = Properties.isWin ? "win" : "lose";
             textPosition.text = $"#{Properties.position}";
+            Debug.Log($"[UI] {textResult.text}, position {Properties.position}");
         }
     }
 }

@@ -48,6 +48,7 @@ namespace QuavoVan.SolePvpGameplay
         private void OnOpenWindow(object obj)
         {
             var data = (OpenWindowEventData)obj;
+            Debug.Log($"[UI] open {data.windowName}");
             uiFrame.OpenWindow(data.windowName, data.properties);
         }
 
@@ -58,12 +59,15 @@ namespace QuavoVan.SolePvpGameplay
 
         private void OnPetoAliveCountUpdate(object obj)
         {
+            Debug.Log($"[UI] heroes alive: {obj}");
             actionPhaseWindow.SetPetoAlive((int)obj);
         }
 
         private void OnShowKillLog(object obj)
         {
-            actionPhaseWindow.ShowKillLog((ShowKillLogData)obj);
+            var data = (ShowKillLogData)obj;
+            Debug.Log($"[UI] {data.suspectUserName} ({data.heroSuspectId}) killed {data.victimUserName} ({data.heroVictimId})");
+            actionPhaseWindow.ShowKillLog(data);
         }
     }
 }

@@ -150,6 +150,7 @@ namespace FishNet.Managing.Client
         private void SetState(LocalConnectionState state)
         {
             State = state;
+            NetworkManager.Log($"Local client is {state.ToString().ToLower()} for {NetworkManager.LocalTransport.GetType().Name}.");
             OnClientConnectionState?.Invoke(new ClientConnectionStateArgs(state, 0));
         }
     }

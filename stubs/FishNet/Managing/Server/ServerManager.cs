@@ -62,6 +62,7 @@ namespace FishNet.Managing.Server
             }
             Transport.SetPort(port);
             starting = true;
+            LogState(LocalConnectionState.Starting);
             Transport.Send(OnTransportStarted);
             return true;
         }
@@ -74,6 +75,7 @@ namespace FishNet.Managing.Server
             }
             starting = false;
             Started = true;
+            LogState(LocalConnectionState.Started);
             SpawnSceneObjects();
         }
 
@@ -86,6 +88,7 @@ namespace FishNet.Managing.Server
                 starting = false;
                 return wasStarting;
             }
+            LogState(LocalConnectionState.Stopping);
             foreach (NetworkConnection connection in new List<NetworkConnection>(clients.Values))
             {
                 DropClient(connection);
@@ -95,7 +98,13 @@ namespace FishNet.Managing.Server
                 DespawnInternal(nob, DespawnType.Destroy, !nob.IsSceneObject, true);
             }
             Started = false;
+            LogState(LocalConnectionState.Stopped);
             return true;
+        }
+
+        private void LogState(LocalConnectionState state)
+        {
+            NetworkManager.Log($"Local server is {state.ToString().ToLower()} for {Transport.GetType().Name} on {Transport.GetServerBindAddress(IPAddressType.IPv4)}:{Transport.GetPort()}.");
         }
 
         // ---------------------------------------------------------------- connections and authentication
@@ -143,6 +152,7 @@ namespace FishNet.Managing.Server
 
             NetworkConnection connection = new NetworkConnection(NetworkManager, nextClientId++);
             clients[connection.ClientId] = connection;
+            NetworkManager.Log($"Remote connection started for Id {connection.ClientId}.");
             OnRemoteConnectionState?.Invoke(connection, new RemoteConnectionStateArgs(RemoteConnectionState.Started, connection.ClientId, 0));
             client.OnConnected(connection);
             if (authenticator == null && IsConnected(connection))
@@ -232,6 +242,7 @@ namespace FishNet.Managing.Server
             }
             connection.SetDisconnecting();
             clients.Remove(connection.ClientId);
+            NetworkManager.Log($"Remote connection stopped for Id {connection.ClientId}.");
             OnRemoteConnectionState?.Invoke(connection, new RemoteConnectionStateArgs(RemoteConnectionState.Stopped, connection.ClientId, 0));
             foreach (NetworkObject nob in spawnOrder.ToArray())
             {
@@ -375,6 +386,7 @@ namespace FishNet.Managing.Server
             nob.SetSpawned(NetworkManager, objectId, owner, isSceneObject, CollectBehaviours(nob));
             spawned[objectId] = nob;
             spawnOrder.Add(nob);
+            NetworkManager.Log($"Spawned {nob.name} (object id {objectId}) at {nob.transform.position} for client {owner.ClientId}.");
             nob.InitializeServer();
             if (LocalClientReady)
             {
