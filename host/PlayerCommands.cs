@@ -157,7 +157,7 @@ namespace Arena.Host
                         screen.Append($" bullets {Fill(headUI.bulletBar)} reload {Fill(headUI.reloadBar)}");
                     }
 
-                    if (headUI.textPowerUpCollected.gameObject.activeInHierarchy)
+                    if (headUI.textPowerUpCollected.gameObject.activeInHierarchy && headUI.textPowerUpCollected.text != "")
                     {
                         screen.Append($" power-ups {headUI.textPowerUpCollected.text}");
                     }
