@@ -10,17 +10,17 @@ namespace Arena.Tests
         public void StatTotalScalesByPercentAndStaysWithinLimits()
         {
             var attack = new CharacterStat(100f, 0f, 200f, StatCalculatingType.Normal);
-            attack.AddModifier(0f, 10f, 0.5f);
+            attack.AddModifier(0f, 10f, 50f);
             Assert.Equal(165f, attack.GetTotal());
 
             attack.AddModifier(0f, 100f, 0f);
             Assert.Equal(200f, attack.GetTotal());
 
-            attack.RemoveModifier(0f, 110f, 0.5f);
+            attack.RemoveModifier(0f, 110f, 50f);
             Assert.Equal(100f, attack.GetTotal());
 
             var slow = new CharacterStat(1f, 0.5f, 5f, StatCalculatingType.Normal);
-            slow.AddModifier(0f, 0f, -0.9f);
+            slow.AddModifier(0f, 0f, -90f);
             Assert.Equal(0.5f, slow.GetTotal());
         }
 
@@ -28,7 +28,7 @@ namespace Arena.Tests
         public void TimeReduceStatAddsItsPercentBonus()
         {
             var reload = new CharacterStat(1f, 0.1f, 2f, StatCalculatingType.TimeReduce);
-            reload.AddModifier(0f, 0f, 0.25f);
+            reload.AddModifier(0f, 0f, 25f);
             Assert.Equal(1.25f, reload.GetTotal());
         }
 

@@ -118,7 +118,7 @@ namespace Arena.Tests
 
             Assert.StartsWith("unknown command", room.Command("mvoe 1 0"));
             Assert.StartsWith("unknown command", room.Command("cast x"));
-            Assert.Equal("the hero has no skill 3", room.Command("cast 3"));
+            Assert.Equal("the hero has no skill 4", room.Command("cast 4 1 0"));
             Assert.Null(room.Command("wait 0.1"));
         }
     }

@@ -60,11 +60,11 @@ namespace Arena.Tests
         public void CharacterStatKeepsValuesAndLimits()
         {
             var stat = new CharacterStat(100f, 0f, 500f, StatCalculatingType.Rate);
-            stat.AddModifier(0f, 20f, 0.5f);
+            stat.AddModifier(0f, 20f, 50f);
 
             var read = RoundTrip(stat);
 
-            Assert.Equal((100f, 20f, 0.5f, 0f, 500f, StatCalculatingType.Rate),
+            Assert.Equal((100f, 20f, 50f, 0f, 500f, StatCalculatingType.Rate),
                 (read.BaseValue, read.FlatBonus, read.PercentBonus, read.Minimum, read.Maximum, read.CalculatingType));
             Assert.Equal(180f, read.GetTotal());
         }

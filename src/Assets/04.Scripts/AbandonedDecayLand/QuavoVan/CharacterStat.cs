@@ -23,12 +23,13 @@ namespace QuavoVan
             CalculatingType = calculatingType;
         }
 
-        // TimeReduce stats take their percent bonuses as plain additions; the others scale by them.
+        // Percent bonuses are whole percents (50 is +50%): TimeReduce stats add them as fractions, the others scale by them.
         public float GetTotal()
         {
+            float percent = PercentBonus / 100f;
             float total = CalculatingType == StatCalculatingType.TimeReduce
-                ? BaseValue + FlatBonus + PercentBonus
-                : (BaseValue + FlatBonus) * (1f + PercentBonus);
+                ? BaseValue + FlatBonus + percent
+                : (BaseValue + FlatBonus) * (1f + percent);
             return Mathf.Clamp(total, Minimum, Maximum);
         }
 

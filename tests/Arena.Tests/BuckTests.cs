@@ -1,0 +1,48 @@
+using System.Linq;
+using QuavoVan;
+using QuavoVan.CoreGameplay;
+using UnityEngine;
+using Xunit;
+
+namespace Arena.Tests
+{
+    // Issue 5: Buck's three skills in play (match 4: Buck is the local player, Jack is bot 2 at (-5, -2)).
+    public class BuckTests
+    {
+        private static ArenaHero Hero(string name)
+        {
+            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
+        }
+
+        [Fact]
+        public void KnivesHitJackFrenzyRaisesAttackLeapLandsOnJackAndKnocksHimAirborne()
+        {
+            using var room = new Room(4);
+            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
+            room.Run(0.1f);
+            var buck = Hero("Player -1");
+            var jack = Hero("Bot 2");
+
+            room.Command("cast 3 -5 -4");
+            room.Command("wait 0.8");
+            Assert.Equal(800f, jack.Attributes.CurrentHP);
+            Assert.Contains("number: 100 at (-5.0, -2.0)", room.Command("screen"));
+
+            room.Command("cast 1");
+            room.Command("wait 0.3");
+            Assert.Equal(225f, buck.Stats.GetStatTotal(CharacterStatType.ATK));
+
+            room.Command("cast 2 -5 -4");
+            room.Command("wait 0.75");
+            Assert.True(Vector3.Distance(buck.transform.position, new Vector3(-3.9f, 0f, -1.1f)) < 0.2f, buck.transform.position.ToString());
+            Assert.Equal(800f - 325f, jack.Attributes.CurrentHP);
+            Assert.True(jack.Statuses.GetStatusValue(CharacterStatusType.Stun));
+            Assert.True(jack.GraphicHolder.localPosition.y > 0.1f, jack.GraphicHolder.localPosition.ToString());
+
+            for (int i = 0; i < 3; i++)
+            {
+                Assert.Equal((int)BaseSpellState.Cooldown, buck.GetSpellByIndex(i).CurrentState);
+            }
+        }
+    }
+}

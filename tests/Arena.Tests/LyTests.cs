@@ -1,0 +1,75 @@
+using System.Linq;
+using QuavoVan;
+using QuavoVan.CoreGameplay;
+using UnityEngine;
+using Xunit;
+
+namespace Arena.Tests
+{
+    // Issue 5: Ly in match 3 (Ly at (0, 2), Luna at (-5, -2), Buck at (9, -2)).
+    public class LyTests
+    {
+        private static ArenaHero Hero(string name)
+        {
+            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
+        }
+
+        private static Room Playing()
+        {
+            var room = new Room(3);
+            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
+            room.Run(0.1f);
+            return room;
+        }
+
+        [Fact]
+        public void AttackUpCloseHitsLuna()
+        {
+            using var room = Playing();
+            var luna = Hero("Bot 2");
+
+            room.Command("move -5 -4");
+            room.Command("wait 1.3");
+            room.Command("stop");
+            room.Command("attack");
+            room.Command("wait 0.6");
+
+            Assert.Equal(850f, luna.Attributes.CurrentHP);
+            Assert.Contains("number: 150 at (-5.0, -2.0)", room.Command("screen"));
+        }
+
+        [Fact]
+        public void BladeCutsLunaOutAndBackGuardShieldsLyFrenzySlashesFromAfarAndEachGoesOnCooldown()
+        {
+            using var room = Playing();
+            var ly = Hero("Player -1");
+            var luna = Hero("Bot 2");
+
+            room.Command("cast 1 -5 -4");
+            room.Command("wait 0.3");
+            Assert.Single(Object.FindObjectsOfType<LySwordProjectile>());
+            room.Command("wait 1.2");
+            Assert.Equal(1000f - 2 * 175f, luna.Attributes.CurrentHP);
+            Assert.Empty(Object.FindObjectsOfType<LySwordProjectile>());
+            Assert.Equal((int)BaseSpellState.Cooldown, ly.GetSpellByIndex(0).CurrentState);
+
+            room.Command("cast 2");
+            room.Command("wait 0.3");
+            Assert.Equal(300f, ly.Attributes.CurrentVirtualHP);
+            Assert.Contains("Player -1 at (0.0, 2.0) hp 77%", room.Command("screen"));
+
+            room.Command("cast 3");
+            room.Command("wait 0.3");
+            Assert.Equal(2f, ly.Stats.GetStatTotal(CharacterStatType.AtkSpeed));
+            room.Command("attack -5 -4");
+            room.Command("wait 0.8");
+            Assert.Equal(650f - 200f, luna.Attributes.CurrentHP);
+
+            room.Command("wait 5");
+            Assert.Equal(0f, ly.Attributes.CurrentVirtualHP);
+            Assert.Equal(1f, ly.Stats.GetStatTotal(CharacterStatType.AtkSpeed));
+            Assert.Equal((int)BaseSpellState.Cooldown, ly.GetSpellByIndex(1).CurrentState);
+            Assert.Equal((int)BaseSpellState.Cooldown, ly.GetSpellByIndex(2).CurrentState);
+        }
+    }
+}
