@@ -21,7 +21,7 @@ namespace StandIn
         private static readonly List<Assembly> KnownAssemblies = new List<Assembly>();
         private static readonly HashSet<Assembly> InitializedAssemblies = new HashSet<Assembly>();
 
-        // Stage 1 of a frame (FishNet delivers last frame's messages here).
+        // Stage 2 of a frame, after physics (FishNet delivers last frame's messages here).
         internal static event Action EarlyUpdate;
 
         // Stage 4 of a frame, with deltaTime (DOTween advances its tweens here).
@@ -98,7 +98,7 @@ namespace StandIn
             }
         }
 
-        // One frame: early update, physics, Start/Update, OnUpdate, Update continuations and posts,
+        // One frame: physics, early update, Start/Update, OnUpdate, Update continuations and posts,
         // LateUpdate, LastPostLateUpdate continuations and posts, then the objects destroyed this frame.
         public static void Step(float deltaTime)
         {
@@ -114,7 +114,7 @@ namespace StandIn
                 lateQueue = new List<Action>();
             }
 
-            Raise(EarlyUpdate);
+            // As in Unity's player loop, the physics step (FixedUpdate) comes before the network's messages (Update).
             try
             {
                 UnityEngine.Physics.Step();
@@ -123,6 +123,8 @@ namespace StandIn
             {
                 Debug.LogError(exception);
             }
+
+            Raise(EarlyUpdate);
 
             MonoBehaviour[] snapshot = Behaviours.ToArray();
             foreach (MonoBehaviour behaviour in snapshot)
