@@ -9,19 +9,12 @@ namespace Arena.Tests
     // Issue 5: Buck's three skills in play (match 4: Buck is the local player, Jack is bot 2 at (-5, -2)).
     public class BuckTests
     {
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         [Fact]
         public void KnivesHitJackFrenzyRaisesAttackLeapLandsOnJackAndKnocksHimAirborne()
         {
-            using var room = new Room(4);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            var buck = Hero("Player -1");
-            var jack = Hero("Bot 2");
+            using var room = Room.Playing(4);
+            var buck = Room.Hero("Player -1");
+            var jack = Room.Hero("Bot 2");
 
             room.Command("cast 3 -5 -4");
             room.Command("wait 0.8");

@@ -9,19 +9,12 @@ namespace Arena.Tests
     // Issue 5: Bufeno's three skills in match 5 (Bufeno at (0, 2), Jack at (-5, -2), Buck at (9, -2)).
     public class BufenoTests
     {
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         [Fact]
         public void FrostBreathFreezesJackChargeHitsHimIceShellShieldsAndPushesHimAndEachGoesOnCooldown()
         {
-            using var room = new Room(5);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            var bufeno = Hero("Player -1");
-            var jack = Hero("Bot 2");
+            using var room = Room.Playing(5);
+            var bufeno = Room.Hero("Player -1");
+            var jack = Room.Hero("Bot 2");
 
             room.Command("cast 1 -5 -4");
             room.Command("wait 1");

@@ -10,19 +10,6 @@ namespace Arena.Tests
     // stack logic, ticks, expiry and each effect's result, with the vfx each one shows.
     public class BuffTests
     {
-        private static Room Playing()
-        {
-            var room = new Room(1);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            return room;
-        }
-
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         // The live vfx handlers of exactly this class that show the vfx data `id`.
         private static T[] Vfx<T>(string id) where T : Component, IArenaVfxHandler
         {
@@ -34,9 +21,9 @@ namespace Arena.Tests
         [Fact]
         public void SlowStacksToItsMaxResetsItsDurationAndEndsWithItsModifiers()
         {
-            using var room = Playing();
-            var player = Hero("Player -1");
-            var bot = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
+            var bot = Room.Hero("Bot 2");
             float speed = Speed(bot);
 
             bot.TakeBuff("CommonSlow", player, bot);
@@ -62,9 +49,9 @@ namespace Arena.Tests
         [Fact]
         public void BurnHitsOnAddAndEachSecondThenExpiresAndResetsWhenTakenAgain()
         {
-            using var room = Playing();
-            var player = Hero("Player -1");
-            var bot = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
+            var bot = Room.Hero("Bot 2");
             var body = bot.GetGraphicPart("Body");
 
             bot.TakeBuff("CommonBurn", player, bot);
@@ -88,8 +75,8 @@ namespace Arena.Tests
         [Fact]
         public void StunStopsMovingAndAttackingUntilItExpires()
         {
-            using var room = Playing();
-            var player = Hero("Player -1");
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
             var gun = (RangeAttackSpell)player.GetNormalAttackSpell();
             int bullets = gun.CurrentBulletCount;
 
@@ -114,8 +101,8 @@ namespace Arena.Tests
         [Fact]
         public void RootStopsMovingButNotAttacking()
         {
-            using var room = Playing();
-            var player = Hero("Player -1");
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
             var gun = (RangeAttackSpell)player.GetNormalAttackSpell();
             int bullets = gun.CurrentBulletCount;
 
@@ -137,9 +124,9 @@ namespace Arena.Tests
         [Fact]
         public void HealsAddUpKnockbackPushesKnockUpLiftsAndFreezeStops()
         {
-            using var room = Playing();
-            var player = Hero("Player -1");
-            var bot = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
+            var bot = Room.Hero("Bot 2");
 
             bot.Attributes.SetCurrentHp(500f);
             bot.TakeBuff("CommonHeal", player, bot);
@@ -181,12 +168,10 @@ namespace Arena.Tests
         [Fact]
         public void BowShootsAnArrowThatSpendsABulletAndHits()
         {
-            using var room = new Room(6);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            var bow = Hero("Player -1").GetNormalAttackSpell();
+            using var room = Room.Playing(6);
+            var bow = Room.Hero("Player -1").GetNormalAttackSpell();
             Assert.Equal(typeof(RangeAttackSpell), bow.GetType());
-            var bot = Hero("Bot 2");
+            var bot = Room.Hero("Bot 2");
             int bullets = ((RangeAttackSpell)bow).CurrentBulletCount;
 
             room.Command("attack -5 -4");

@@ -9,11 +9,6 @@ namespace Arena.Tests
     // Issue 5: Fire Fox (match 6, Luna at (-5, -2)): fire bomb, blazing dash with its burning trail, flame burst.
     public class FireFoxTests
     {
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         private static bool HasBuff(ArenaHero hero, string id)
         {
             return hero.BuffHandler.Buffs.Any(buff => buff.BuffData.ID == id && !buff.IsEnd);
@@ -22,11 +17,9 @@ namespace Arena.Tests
         [Fact]
         public void BombDashAndBurstReachTheirEffectsThenCoolDown()
         {
-            using var room = new Room(6);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            var fox = Hero("Player -1");
-            var luna = Hero("Bot 2");
+            using var room = Room.Playing(6);
+            var fox = Room.Hero("Player -1");
+            var luna = Room.Hero("Bot 2");
 
             room.Command("cast 3 -5 -4");
             room.Command("wait 1.5");

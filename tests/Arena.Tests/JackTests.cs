@@ -9,19 +9,12 @@ namespace Arena.Tests
     // Issue 5: Jack O'Lantern's three skills in match 1 (Jack at (0, 2), Luna is bot 2 at (-5, -2)).
     public class JackTests
     {
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         [Fact]
         public void HeadOrbitHitsLunaHeadBiteStunsHerFireballsBurnHerAndEachGoesOnCooldown()
         {
-            using var room = new Room(1);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            var jack = Hero("Player -1");
-            var luna = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var jack = Room.Hero("Player -1");
+            var luna = Room.Hero("Bot 2");
 
             room.Command("cast 1");
             room.Command("wait 0.5");

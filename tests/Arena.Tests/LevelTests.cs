@@ -9,24 +9,11 @@ namespace Arena.Tests
     // Issue 5: the level's props (crates and power-ups, healing point, bush, dead zone, boundaries), match 1.
     public class LevelTests
     {
-        private static Room Playing()
-        {
-            var room = new Room(1);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            return room;
-        }
-
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         [Fact]
         public void BrokenCrateDropsAPowerUpThatRaisesTheCounterAndAttack()
         {
-            using var room = Playing();
-            var hero = Hero("Player -1");
+            using var room = Room.Playing(1);
+            var hero = Room.Hero("Player -1");
             var crate = Object.FindObjectsOfType<LevelCrateProp>().Single(c => c.transform.position == new Vector3(-6f, 0f, 10f));
             room.Command("move 0 1");
             room.Command("wait 1.5");
@@ -51,8 +38,8 @@ namespace Arena.Tests
         [Fact]
         public void HealingPointHealsThenCoolsDown()
         {
-            using var room = Playing();
-            var hero = Hero("Player -1");
+            using var room = Room.Playing(1);
+            var hero = Room.Hero("Player -1");
             room.Command("move 0 1");
             room.Command("wait 5.5"); // at the north boundary, outside the shrinking zone
             Assert.True(hero.Attributes.CurrentHP < 1000f);
@@ -71,9 +58,9 @@ namespace Arena.Tests
         [Fact]
         public void HeroInABushIsHiddenFromOthersUntilItAttacks()
         {
-            using var room = Playing();
-            var vision = Hero("Player -1").BushVisionHandler;
-            var bot = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var vision = Room.Hero("Player -1").BushVisionHandler;
+            var bot = Room.Hero("Bot 2");
             Assert.True(vision.CanSeeMe(bot));
 
             room.Command("move -3 1");
@@ -92,7 +79,7 @@ namespace Arena.Tests
         [Fact]
         public void DeadZoneShrinksAndHurtsOnlyThoseOutside()
         {
-            using var room = Playing();
+            using var room = Room.Playing(1);
             var safeZone = Object.FindObjectsOfType<DeadZoneEntity>().Single().GetComponent<BoxCollider>();
             Assert.Equal(40f, safeZone.size.x);
 
@@ -100,16 +87,16 @@ namespace Arena.Tests
             room.Command("wait 7");
 
             Assert.True(safeZone.size.x <= 36f, safeZone.size.ToString());
-            Assert.True(Hero("Player -1").Attributes.CurrentHP < 1000f);
-            Assert.Equal(1000f, Hero("Bot 2").Attributes.CurrentHP);
-            Assert.Equal(1000f, Hero("Bot 3").Attributes.CurrentHP);
+            Assert.True(Room.Hero("Player -1").Attributes.CurrentHP < 1000f);
+            Assert.Equal(1000f, Room.Hero("Bot 2").Attributes.CurrentHP);
+            Assert.Equal(1000f, Room.Hero("Bot 3").Attributes.CurrentHP);
         }
 
         [Fact]
         public void BoundariesStopMovementAndBullets()
         {
-            using var room = Playing();
-            var hero = Hero("Player -1");
+            using var room = Room.Playing(1);
+            var hero = Room.Hero("Player -1");
             room.Command("move -1 0");
             room.Command("wait 3.5");
 

@@ -9,20 +9,13 @@ namespace Arena.Tests
     // Issue 5: Luna's three skills in match 2 (Luna at (0, 2), Jack at (-5, -2), Buck at (9, -2)).
     public class LunaTests
     {
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         [Fact]
         public void TimeFieldHastesJackTikTikBombHurtsBuckBlinkMovesLunaAndEachGoesOnCooldown()
         {
-            using var room = new Room(2);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            var luna = Hero("Player -1");
-            var jack = Hero("Bot 2");
-            var buck = Hero("Bot 3");
+            using var room = Room.Playing(2);
+            var luna = Room.Hero("Player -1");
+            var jack = Room.Hero("Bot 2");
+            var buck = Room.Hero("Bot 3");
 
             room.Command("cast 1 -5 -4");
             room.Command("wait 1.5");

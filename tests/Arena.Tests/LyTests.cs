@@ -9,24 +9,11 @@ namespace Arena.Tests
     // Issue 5: Ly in match 3 (Ly at (0, 2), Luna at (-5, -2), Buck at (9, -2)).
     public class LyTests
     {
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
-        private static Room Playing()
-        {
-            var room = new Room(3);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            return room;
-        }
-
         [Fact]
         public void AttackUpCloseHitsLuna()
         {
-            using var room = Playing();
-            var luna = Hero("Bot 2");
+            using var room = Room.Playing(3);
+            var luna = Room.Hero("Bot 2");
 
             room.Command("move -5 -4");
             room.Command("wait 1.3");
@@ -41,9 +28,9 @@ namespace Arena.Tests
         [Fact]
         public void BladeCutsLunaOutAndBackGuardShieldsLyFrenzySlashesFromAfarAndEachGoesOnCooldown()
         {
-            using var room = Playing();
-            var ly = Hero("Player -1");
-            var luna = Hero("Bot 2");
+            using var room = Room.Playing(3);
+            var ly = Room.Hero("Player -1");
+            var luna = Room.Hero("Bot 2");
 
             room.Command("cast 1 -5 -4");
             room.Command("wait 0.3");

@@ -10,19 +10,6 @@ namespace Arena.Tests
     // Issue 4: the windows, the controls and the start's commands.
     public class PlayTests
     {
-        private static Room Playing()
-        {
-            var room = new Room(1);
-            Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f), room.Log);
-            room.Run(0.1f);
-            return room;
-        }
-
-        private static ArenaHero Hero(string name)
-        {
-            return Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
-        }
-
         [Fact]
         public void CountdownThenMoveAlongXAndStop()
         {
@@ -32,23 +19,23 @@ namespace Arena.Tests
             Assert.Matches("TextCountdown: [1-4]", room.Command("screen"));
             Assert.True(room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 6f), room.Log);
 
-            var start = Hero("Player -1").transform.position;
+            var start = Room.Hero("Player -1").transform.position;
             room.Command("move 1 0");
             room.Command("wait 1");
-            var moved = Hero("Player -1").transform.position;
+            var moved = Room.Hero("Player -1").transform.position;
             room.Command("stop");
             room.Command("wait 1");
 
             Assert.True(moved.x - start.x > 2f && Mathf.Abs(moved.z - start.z) < 0.1f, $"{start} -> {moved}");
-            Assert.Equal(moved.x, Hero("Player -1").transform.position.x, 1);
+            Assert.Equal(moved.x, Room.Hero("Player -1").transform.position.x, 1);
             Assert.Contains($"Player -1 at ({moved.x:0.0}, {moved.z:0.0})", room.Command("screen"));
         }
 
         [Fact]
         public void AttackHitsTheBotInRangeAndRangedAttackSpendsBulletsThenReloads()
         {
-            using var room = Playing();
-            var bot = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var bot = Room.Hero("Bot 2");
 
             room.Command("attack");
             room.Command("wait 0.6");
@@ -57,7 +44,7 @@ namespace Arena.Tests
             Assert.Contains("number: ", room.Command("screen"));
             Assert.Contains($"Bot 2 at (-5.0, -2.0) hp {bot.Attributes.CurrentHP / 10f:0}%", room.Command("screen"));
 
-            var spell = (RangeAttackSpell)Hero("Player -1").GetNormalAttackSpell();
+            var spell = (RangeAttackSpell)Room.Hero("Player -1").GetNormalAttackSpell();
             room.Command("wait 1");
             int bullets = spell.CurrentBulletCount;
             room.Command("attack 1 0");
@@ -80,8 +67,8 @@ namespace Arena.Tests
         [Fact]
         public void KillingABotShowsKillLogAndAliveCountAndTheLastHeroWins()
         {
-            using var room = Playing();
-            var bot = Hero("Bot 2");
+            using var room = Room.Playing(1);
+            var bot = Room.Hero("Bot 2");
 
             Assert.True(room.RunUntil(() =>
             {
@@ -101,7 +88,7 @@ namespace Arena.Tests
         [Fact]
         public void LocalHeroOutsideTheZoneLosesWithItsPosition()
         {
-            using var room = Playing();
+            using var room = Room.Playing(1);
             room.Command("move -1 0");
             room.Command("wait 4");
             room.Command("stop");
@@ -114,7 +101,7 @@ namespace Arena.Tests
         [Fact]
         public void MistypedCommandsAndMissingSkillsAreRefused()
         {
-            using var room = Playing();
+            using var room = Room.Playing(1);
 
             Assert.StartsWith("unknown command", room.Command("mvoe 1 0"));
             Assert.StartsWith("unknown command", room.Command("cast x"));

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Arena.Host;
+using QuavoVan.CoreGameplay;
 using StandIn;
 
 namespace Arena.Tests
@@ -25,6 +26,24 @@ namespace Arena.Tests
                 .SetValue(null, new[] { "Arena.Host" }.Concat(args).ToArray());
             Console.SetOut(log);
             Program.Start(args);
+        }
+
+        // The room of that match, with the playing window open and its controls ready for the fingers.
+        public static Room Playing(int gameId)
+        {
+            var room = new Room(gameId);
+            if (!room.RunUntil(() => room.Log.Contains("[UI] open ActionPhaseWindow"), 15f))
+            {
+                throw new TimeoutException(room.Log);
+            }
+
+            room.Run(0.1f);
+            return room;
+        }
+
+        public static ArenaHero Hero(string name)
+        {
+            return UnityEngine.Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
         }
 
         public void Run(float seconds)
