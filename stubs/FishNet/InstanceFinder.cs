@@ -33,30 +33,6 @@ namespace FishNet
             }
         }
 
-        public static ClientManager ClientManager
-        {
-            get
-            {
-                NetworkManager manager = NetworkManager;
-                return manager == null ? null : manager.ClientManager;
-            }
-        }
-
-        public static TransportManager TransportManager
-        {
-            get
-            {
-                NetworkManager manager = NetworkManager;
-                return manager == null ? null : manager.TransportManager;
-            }
-        }
-
-        public static bool IsServer => NetworkManager != null && NetworkManager.IsServer;
-
-        public static bool IsClient => NetworkManager != null && NetworkManager.IsClient;
-
-        public static bool IsHost => NetworkManager != null && NetworkManager.IsHost;
-
         internal static void Register(NetworkManager manager)
         {
             if (networkManager == null)

@@ -48,11 +48,6 @@ namespace FishNet.Managing
         /// <summary>True while the local client is connected.</summary>
         public bool IsClient => ClientManager.Started;
 
-        /// <summary>True while both the server and the local client are active.</summary>
-        public bool IsHost => IsServer && IsClient;
-
-        public bool IsOffline => !IsServer && !IsClient;
-
         /// <summary>The connection used where there is none (ClientId -1): an unowned object's Owner, LocalConnection before connecting.</summary>
         internal NetworkConnection EmptyConnection
         {

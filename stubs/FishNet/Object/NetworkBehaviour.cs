@@ -19,19 +19,6 @@ namespace FishNet.Object
         {
         }
 
-        /// <summary>The NetworkObject this behaviour belongs to (set when spawned; otherwise the nearest one in the parents).</summary>
-        public NetworkObject NetworkObject
-        {
-            get
-            {
-                if (networkObject != null)
-                {
-                    return networkObject;
-                }
-                return GetComponentInParent<NetworkObject>();
-            }
-        }
-
         /// <summary>The NetworkObject if this behaviour is spawned, else null.</summary>
         internal NetworkObject SpawnedNetworkObject => networkObject != null && networkObject.IsSpawned ? networkObject : null;
 
@@ -56,20 +43,6 @@ namespace FishNet.Object
                 return manager == null ? null : manager.ServerManager;
             }
         }
-
-        public ClientManager ClientManager
-        {
-            get
-            {
-                NetworkManager manager = NetworkManager;
-                return manager == null ? null : manager.ClientManager;
-            }
-        }
-
-        /// <summary>Id of the spawned object; -1 when not spawned.</summary>
-        public int ObjectId => networkObject == null ? -1 : networkObject.ObjectId;
-
-        public bool IsSpawned => SpawnedNetworkObject != null;
 
         /// <summary>True while the object is spawned on the server (set before OnStartServer).</summary>
         public bool IsServer => networkObject != null && networkObject.IsServerInitialized;

@@ -41,8 +41,6 @@ namespace FishNet.Object
 
         internal bool IsClientInitialized { get; private set; }
 
-        internal NetworkBehaviour[] NetworkBehaviours => networkBehaviours;
-
         /// <summary>Gives the object to another client (null: to no one).</summary>
         public void GiveOwnership(NetworkConnection newOwner)
         {

@@ -4,7 +4,6 @@ namespace FishNet.Serializing
     public enum AutoPackType : byte
     {
         Unpacked = 0,
-        Packed = 1,
-        PackedLess = 2
+        Packed = 1
     }
 }

@@ -17,16 +17,8 @@ namespace FishNet.Serializing
         /// <summary>Number of bytes that can be read.</summary>
         public int Length { get; private set; }
 
-        /// <summary>Bytes left to read.</summary>
-        public int Remaining => Length - Position;
-
         /// <summary>Used to find spawned objects when reading NetworkBehaviours.</summary>
         public NetworkManager NetworkManager;
-
-        public Reader(byte[] bytes, NetworkManager networkManager)
-            : this(new ArraySegment<byte>(bytes ?? new byte[0]), networkManager)
-        {
-        }
 
         public Reader(ArraySegment<byte> segment, NetworkManager networkManager)
         {
@@ -57,15 +49,6 @@ namespace FishNet.Serializing
         {
             Require(1);
             return buffer[Position++];
-        }
-
-        internal byte[] ReadBytes(int count)
-        {
-            Require(count);
-            byte[] result = new byte[count];
-            Buffer.BlockCopy(buffer, Position, result, 0, count);
-            Position += count;
-            return result;
         }
 
         public bool ReadBoolean()

@@ -9,10 +9,5 @@ namespace UnityEngine
             StandIn.Engine.QuitRequested = true;
             StandIn.Engine.ExitCode = exitCode;
         }
-
-        public static void Quit()
-        {
-            Quit(0);
-        }
     }
 }

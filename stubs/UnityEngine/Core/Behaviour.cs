@@ -11,10 +11,5 @@ namespace UnityEngine
             get { return isEnabled; }
             set { isEnabled = value; }
         }
-
-        public bool isActiveAndEnabled
-        {
-            get { return isEnabled && Owner != null && Owner.activeInHierarchy; }
-        }
     }
 }

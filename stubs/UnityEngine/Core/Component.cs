@@ -40,19 +40,9 @@ namespace UnityEngine
             return Owner.GetComponent<T>();
         }
 
-        public Component GetComponent(System.Type type)
-        {
-            return Owner.GetComponent(type);
-        }
-
         public bool TryGetComponent<T>(out T component)
         {
             return Owner.TryGetComponent(out component);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return Owner.GetComponents<T>();
         }
 
         public T GetComponentInChildren<T>()
@@ -60,19 +50,9 @@ namespace UnityEngine
             return Owner.GetComponentInChildren<T>(false);
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive)
-        {
-            return Owner.GetComponentInChildren<T>(includeInactive);
-        }
-
         public T[] GetComponentsInChildren<T>()
         {
             return Owner.GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return Owner.GetComponentsInChildren<T>(includeInactive);
         }
 
         public T GetComponentInParent<T>()

@@ -15,11 +15,6 @@ namespace StandIn
         private static readonly Dictionary<(Type, string, Type), MethodInfo> Cache =
             new Dictionary<(Type, string, Type), MethodInfo>();
 
-        public static bool Has(Type type, string message)
-        {
-            return Find(type, message, null) != null;
-        }
-
         // Calls a parameterless message; an exception is logged as Unity does and the caller goes on.
         public static void Send(MonoBehaviour target, string message)
         {

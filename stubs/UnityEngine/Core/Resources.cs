@@ -10,10 +10,5 @@ namespace UnityEngine
         {
             return AssetLoader.Adapt(AssetLoader.Load(path), typeof(T)) as T;
         }
-
-        public static Object Load(string path)
-        {
-            return AssetLoader.Load(path);
-        }
     }
 }

@@ -49,18 +49,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles
-        {
-            get { return rotation.eulerAngles; }
-            set { rotation = Quaternion.Euler(value); }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return localRotationValue.eulerAngles; }
-            set { localRotationValue = Quaternion.Euler(value); }
-        }
-
         // World scale, ignoring the skew that rotated, non-uniformly scaled parents would add (as Unity's approximation).
         public Vector3 lossyScale
         {
@@ -73,40 +61,10 @@ namespace UnityEngine
             set { rotation = Quaternion.LookRotation(value, Vector3.up); }
         }
 
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-        }
-
         public Transform parent
         {
             get { return parentTransform; }
             set { SetParent(value, true); }
-        }
-
-        public Transform root
-        {
-            get { return parentTransform == null ? this : parentTransform.root; }
-        }
-
-        public int childCount
-        {
-            get { return ChildList.Count; }
-        }
-
-        public Transform GetChild(int index)
-        {
-            return ChildList[index];
-        }
-
-        public int GetSiblingIndex()
-        {
-            return parentTransform == null ? 0 : parentTransform.ChildList.IndexOf(this);
         }
 
         // Finds a descendant by a "Child/Grandchild" path of names.
@@ -229,12 +187,6 @@ namespace UnityEngine
             localRotationValue = localRotation;
         }
 
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
-        {
-            this.position = position;
-            this.rotation = rotation;
-        }
-
         public Vector3 TransformPoint(Vector3 position)
         {
             Vector3 inParent = localRotationValue * Vector3.Scale(localScaleValue, position) + localPositionValue;
@@ -247,67 +199,6 @@ namespace UnityEngine
             Vector3 unrotated = Quaternion.Inverse(localRotationValue) * (inParent - localPositionValue);
             return new Vector3(Divide(unrotated.x, localScaleValue.x), Divide(unrotated.y, localScaleValue.y),
                 Divide(unrotated.z, localScaleValue.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector)
-        {
-            return InverseTransformPoint(vector) - InverseTransformPoint(Vector3.zero);
-        }
-
-        public void LookAt(Transform target)
-        {
-            LookAt(target.position);
-        }
-
-        public void LookAt(Vector3 worldPosition)
-        {
-            Vector3 direction = worldPosition - position;
-            if (direction.sqrMagnitude > 1e-12f)
-            {
-                rotation = Quaternion.LookRotation(direction, Vector3.up);
-            }
-        }
-
-        // Moves along the transform's own axes (Unity's default Space.Self).
-        public void Translate(Vector3 translation)
-        {
-            position = position + TransformDirection(translation);
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z));
-        }
-
-        // Rotates around the transform's own axes (Unity's default Space.Self).
-        public void Rotate(Vector3 eulers)
-        {
-            localRotationValue = localRotationValue * Quaternion.Euler(eulers);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle));
-        }
-
-        public void Rotate(Vector3 axis, float angle)
-        {
-            localRotationValue = localRotationValue * Quaternion.AngleAxis(angle, axis);
         }
 
         public IEnumerator GetEnumerator()

@@ -10,13 +10,5 @@ namespace UnityEngine.EventSystems
 
         // Current pointer position on the screen.
         public Vector2 position { get; set; }
-
-        // Movement since the last event.
-        public Vector2 delta { get; set; }
-
-        // Where the pointer was pressed.
-        public Vector2 pressPosition { get; set; }
-
-        public int pointerId { get; set; }
     }
 }

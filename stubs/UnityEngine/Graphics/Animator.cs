@@ -26,16 +26,9 @@ namespace UnityEngine
             }
         }
 
-        public float speed { get; set; } = 1f;
-
         public void SetBool(string name, bool value)
         {
             bools[name] = value;
-        }
-
-        public bool GetBool(string name)
-        {
-            return bools.TryGetValue(name, out bool value) && value;
         }
 
         public void SetFloat(string name, float value)
@@ -43,19 +36,9 @@ namespace UnityEngine
             floats[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            return floats.TryGetValue(name, out float value) ? value : 0f;
-        }
-
         public void SetInteger(string name, int value)
         {
             ints[name] = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            return ints.TryGetValue(name, out int value) ? value : 0;
         }
 
         // A trigger is a bool that stays set until it is reset (no state machine consumes it here).

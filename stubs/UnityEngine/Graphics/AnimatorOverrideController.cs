@@ -6,14 +6,5 @@ namespace UnityEngine
         public AnimatorOverrideController()
         {
         }
-
-        public AnimatorOverrideController(RuntimeAnimatorController controller)
-        {
-            runtimeAnimatorController = controller;
-        }
-
-        // The controller whose clips this one overrides.
-        [field: SerializeField]
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
         private readonly Dictionary<string, int> ints = new Dictionary<string, int>();
-        private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
         public Material()
         {
@@ -25,36 +24,11 @@ namespace UnityEngine
             {
                 ints[pair.Key] = pair.Value;
             }
-            foreach (KeyValuePair<string, Color> pair in source.colors)
-            {
-                colors[pair.Key] = pair.Value;
-            }
-        }
-
-        // The main colour, the "_Color" property.
-        public Color color
-        {
-            get { return GetColor("_Color"); }
-            set { SetColor("_Color", value); }
-        }
-
-        public bool HasProperty(string name)
-        {
-            return floats.ContainsKey(name) || ints.ContainsKey(name) || colors.ContainsKey(name);
         }
 
         public void SetFloat(string name, float value)
         {
             floats[name] = value;
-        }
-
-        public float GetFloat(string name)
-        {
-            if (floats.TryGetValue(name, out float value))
-            {
-                return value;
-            }
-            return ints.TryGetValue(name, out int number) ? number : 0f;
         }
 
         public void SetInt(string name, int value)
@@ -69,16 +43,6 @@ namespace UnityEngine
                 return value;
             }
             return floats.TryGetValue(name, out float number) ? (int)number : 0;
-        }
-
-        public void SetColor(string name, Color value)
-        {
-            colors[name] = value;
-        }
-
-        public Color GetColor(string name)
-        {
-            return colors.TryGetValue(name, out Color value) ? value : default(Color);
         }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Renderer (Unity engine): holds its materials and enabled flag; nothing is drawn.
+// Stand-in for UnityEngine.Renderer (Unity engine): holds its materials; nothing is drawn.
 using System;
 
 namespace UnityEngine
@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         // The copy made by the first read of material; a copied renderer makes its own.
         [NonSerialized] private Material instance;
-
-        public bool enabled { get; set; } = true;
 
         // The material as assigned (an asset shared with other renderers).
         [field: SerializeField]

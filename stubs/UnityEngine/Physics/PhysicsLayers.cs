@@ -38,12 +38,6 @@ namespace StandIn
             return -1;
         }
 
-        internal static string LayerToName(int layer)
-        {
-            string[] all = Names;
-            return layer >= 0 && layer < all.Length ? all[layer] ?? "" : "";
-        }
-
         private static string[] Load()
         {
             string path = Path.Combine(AppContext.BaseDirectory, "UnityEngine", "ProjectSettings", "Layers.json");

@@ -8,9 +8,6 @@ namespace FishNet.Component.Animating
         [SerializeField]
         private Animator _animator;
 
-        /// <summary>The animator being synchronized.</summary>
-        public Animator Animator => _animator;
-
         /// <summary>Sets the animator to synchronize.</summary>
         public void SetAnimator(Animator animator)
         {

@@ -40,9 +40,6 @@ namespace FishNet.Managing.Server
         /// <summary>Raised when a client connects (Started) or its connection stops (Stopped).</summary>
         public event Action<NetworkConnection, RemoteConnectionStateArgs> OnRemoteConnectionState;
 
-        /// <summary>Connected clients by ClientId.</summary>
-        internal IReadOnlyDictionary<int, NetworkConnection> Clients => clients;
-
         private LocalTransport Transport => NetworkManager.LocalTransport;
 
         internal void Initialize(NetworkManager networkManager)

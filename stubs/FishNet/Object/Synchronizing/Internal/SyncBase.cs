@@ -21,16 +21,6 @@ namespace FishNet.Object.Synchronizing.Internal
         /// <summary>Index of this sync type within its behaviour; written as the header.</summary>
         public uint SyncIndex { get; private set; }
 
-        /// <summary>Registers this sync type to a behaviour (FishNet does it when the behaviour is initialized), then calls Registered.</summary>
-        internal void InitializeInstance(NetworkBehaviour networkBehaviour, uint syncIndex)
-        {
-            NetworkBehaviour = networkBehaviour;
-            NetworkManager = networkBehaviour == null ? null : networkBehaviour.NetworkManager;
-            SyncIndex = syncIndex;
-            IsRegistered = true;
-            Registered();
-        }
-
         /// <summary>Called right after the sync type is registered.</summary>
         protected virtual void Registered()
         {
