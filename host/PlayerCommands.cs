@@ -141,7 +141,7 @@ namespace Arena.Host
 
             foreach (var entity in UnityEngine.Object.FindObjectsOfType<ArenaEntity>())
             {
-                if (entity.Model == null || !entity.Model.activeSelf || !(entity is IArenaAttackableEntity))
+                if (entity.Model == null || !entity.Model.activeSelf || !(entity is ArenaCharacter || entity is BaseDynamicProp || entity is PowerUpEntity))
                 {
                     continue;
                 }
