@@ -30,9 +30,9 @@ namespace Arena.Host
             switch (words[0])
             {
                 case "move" when TryDirection(words, 1, out var direction) && direction != Vector2.zero:
-                    return OnControl(window => Press(window.GetComponentInChildren<MovementJoystick>(), direction, false));
+                    return OnControl(window => Hold(window.GetComponentInChildren<MovementJoystick>(), direction));
                 case "stop" when words.Length == 1:
-                    return OnControl(window => Release(window.GetComponentInChildren<MovementJoystick>(), Vector2.zero));
+                    return OnControl(window => LetGo(window.GetComponentInChildren<MovementJoystick>(), Vector2.zero));
                 case "attack" when TryDirection(words, 1, out var direction):
                     return OnControl(window => Tap(window.GetComponentInChildren<NormalAttackUIJoystick>(), direction));
                 case "cast" when words.Length > 1 && int.TryParse(words[1], out var slot) && TryDirection(words, 2, out var direction):
@@ -66,30 +66,27 @@ namespace Arena.Host
             return Tap(control.GetComponent<SpellUIJoystick>(), direction);
         }
 
-        // Touch the control, drag towards the direction (if any) and let go.
+        // Touch the control at its centre, drag it towards the direction (if any) and let go.
         private static string Tap(Component control, Vector2 direction)
         {
-            Press(control, Vector2.zero, true);
+            ((IPointerDownHandler)control).OnPointerDown(Pointer(control, Vector2.zero));
             if (direction != Vector2.zero)
             {
                 ((IDragHandler)control).OnDrag(Pointer(control, direction));
             }
 
-            return Release(control, direction);
+            return LetGo(control, direction);
         }
 
-        private static string Press(Component control, Vector2 direction, bool atCenter)
+        // Put a finger on the control towards the direction and keep it there.
+        private static string Hold(Component control, Vector2 direction)
         {
-            ((IPointerDownHandler)control).OnPointerDown(Pointer(control, atCenter ? Vector2.zero : direction));
-            if (!atCenter)
-            {
-                ((IDragHandler)control).OnDrag(Pointer(control, direction));
-            }
-
+            ((IPointerDownHandler)control).OnPointerDown(Pointer(control, direction));
+            ((IDragHandler)control).OnDrag(Pointer(control, direction));
             return null;
         }
 
-        private static string Release(Component control, Vector2 direction)
+        private static string LetGo(Component control, Vector2 direction)
         {
             ((IPointerUpHandler)control).OnPointerUp(Pointer(control, direction));
             return null;

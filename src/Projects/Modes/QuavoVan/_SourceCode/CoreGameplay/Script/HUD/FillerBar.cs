@@ -29,7 +29,7 @@ namespace QuavoVan.CoreGameplay
         // Drawn behind the HP bar, which covers 0..start; the virtual HP shows from start to end (both 0..1).
         public virtual void SetValue(float start, float end)
         {
-            filler.fillAmount = Mathf.Clamp01(Mathf.Max(start, end));
+            filler.fillAmount = Mathf.Clamp01(end);
         }
     }
 }
