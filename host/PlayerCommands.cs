@@ -144,7 +144,8 @@ namespace Arena.Host
                 }
 
                 var position = entity.transform.position;
-                screen.Append($"{entity.Name} at ({position.x:0.0}, {position.z:0.0})");
+                var name = entity is PowerUpEntity powerUp ? powerUp.PowerUpData.Name : entity.Name;
+                screen.Append($"{name} at ({position.x:0.0}, {position.z:0.0})");
                 var headUI = entity.GetComponentInChildren<CharacterHeadUI>();
                 if (headUI != null && headUI.gameObject.activeInHierarchy)
                 {

@@ -11,7 +11,7 @@ namespace Backend
     {
         private const string MatchesRoute = "arena/matches/";
 
-        public static string MatchesFile = Path.Combine(AppContext.BaseDirectory, "Backend", "matches.json");
+        private static readonly string MatchesFile = Path.Combine(AppContext.BaseDirectory, "Backend", "matches.json");
 
         public static Task<string> Get(string route)
         {
@@ -33,11 +33,8 @@ namespace Backend
 
     public class BackendException : Exception
     {
-        public int StatusCode { get; }
-
         public BackendException(int statusCode, string message) : base($"{statusCode} {message}")
         {
-            StatusCode = statusCode;
         }
     }
 }

@@ -27,6 +27,7 @@ namespace Arena.Tests
             Assert.True(crate == null);
             var powerUp = Object.FindObjectsOfType<PowerUpEntity>().Single();
             Assert.Equal("PowerUpAtk", powerUp.PowerUpData.ID);
+            Assert.Contains("Attack Up at (-6.0, 10.0)", room.Command("screen"));
 
             room.Command("move -6 2");
             Assert.True(room.RunUntil(() => powerUp == null, 3f));

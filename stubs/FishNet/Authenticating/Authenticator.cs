@@ -8,9 +8,6 @@ namespace FishNet.Authenticating
 {
     public abstract class Authenticator : MonoBehaviour
     {
-        /// <summary>True once InitializeOnce ran.</summary>
-        public bool Initialized { get; private set; }
-
         /// <summary>The manager this authenticator was given to (ServerManager.SetAuthenticator).</summary>
         protected NetworkManager NetworkManager { get; private set; }
 
@@ -21,7 +18,6 @@ namespace FishNet.Authenticating
         public virtual void InitializeOnce(NetworkManager networkManager)
         {
             NetworkManager = networkManager;
-            Initialized = true;
         }
     }
 }

@@ -4,12 +4,10 @@ namespace FishNet.Transporting
     public struct ClientConnectionStateArgs
     {
         public LocalConnectionState ConnectionState;
-        public int TransportIndex;
 
-        public ClientConnectionStateArgs(LocalConnectionState connectionState, int transportIndex)
+        public ClientConnectionStateArgs(LocalConnectionState connectionState)
         {
             ConnectionState = connectionState;
-            TransportIndex = transportIndex;
         }
     }
 }

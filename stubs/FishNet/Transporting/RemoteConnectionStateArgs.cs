@@ -4,14 +4,10 @@ namespace FishNet.Transporting
     public struct RemoteConnectionStateArgs
     {
         public RemoteConnectionState ConnectionState;
-        public int ConnectionId;
-        public int TransportIndex;
 
-        public RemoteConnectionStateArgs(RemoteConnectionState connectionState, int connectionId, int transportIndex)
+        public RemoteConnectionStateArgs(RemoteConnectionState connectionState)
         {
             ConnectionState = connectionState;
-            ConnectionId = connectionId;
-            TransportIndex = transportIndex;
         }
     }
 }

@@ -3,8 +3,6 @@ namespace UnityEngine.Pool
 {
     public interface IObjectPool<T> where T : class
     {
-        int CountInactive { get; }
-
         T Get();
 
         void Release(T element);

@@ -37,11 +37,6 @@ namespace UnityEngine.Pool
         // Objects made by the pool and not destroyed by it.
         public int CountAll { get; private set; }
 
-        public int CountInactive
-        {
-            get { return inactive.Count; }
-        }
-
         // A pooled object if one is free, else a new one.
         public T Get()
         {

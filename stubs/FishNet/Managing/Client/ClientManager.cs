@@ -151,7 +151,7 @@ namespace FishNet.Managing.Client
         {
             State = state;
             NetworkManager.Log($"Local client is {state.ToString().ToLower()} for {NetworkManager.LocalTransport.GetType().Name}.");
-            OnClientConnectionState?.Invoke(new ClientConnectionStateArgs(state, 0));
+            OnClientConnectionState?.Invoke(new ClientConnectionStateArgs(state));
         }
     }
 }

@@ -150,7 +150,7 @@ namespace FishNet.Managing.Server
             NetworkConnection connection = new NetworkConnection(NetworkManager, nextClientId++);
             clients[connection.ClientId] = connection;
             NetworkManager.Log($"Remote connection started for Id {connection.ClientId}.");
-            OnRemoteConnectionState?.Invoke(connection, new RemoteConnectionStateArgs(RemoteConnectionState.Started, connection.ClientId, 0));
+            OnRemoteConnectionState?.Invoke(connection, new RemoteConnectionStateArgs(RemoteConnectionState.Started));
             client.OnConnected(connection);
             if (authenticator == null && IsConnected(connection))
             {
@@ -240,7 +240,7 @@ namespace FishNet.Managing.Server
             connection.SetDisconnecting();
             clients.Remove(connection.ClientId);
             NetworkManager.Log($"Remote connection stopped for Id {connection.ClientId}.");
-            OnRemoteConnectionState?.Invoke(connection, new RemoteConnectionStateArgs(RemoteConnectionState.Stopped, connection.ClientId, 0));
+            OnRemoteConnectionState?.Invoke(connection, new RemoteConnectionStateArgs(RemoteConnectionState.Stopped));
             foreach (NetworkObject nob in spawnOrder.ToArray())
             {
                 if (nob.IsSpawned && ReferenceEquals(nob.Owner, connection))

@@ -103,7 +103,7 @@ namespace QuavoVan.CoreGameplay
         private void ShowDisappearVfx(Vector3 position)
         {
             RaiseShowVfx(new ShowVfxData(
-                    vfxId:         lunaSkill3Data.disappearVfxId,
+                    vfxId:      lunaSkill3Data.disappearVfxId,
                     position:   position,
                     rotation:   SpellOwner.Transform.Rotation
                 )
