@@ -34,9 +34,6 @@ namespace UnityEngine.Pool
             this.maxSize = maxSize;
         }
 
-        // Objects made by the pool and not destroyed by it.
-        public int CountAll { get; private set; }
-
         // A pooled object if one is free, else a new one.
         public T Get()
         {
@@ -44,7 +41,6 @@ namespace UnityEngine.Pool
             if (inactive.Count == 0)
             {
                 element = createFunc();
-                CountAll++;
             }
             else
             {
@@ -68,7 +64,6 @@ namespace UnityEngine.Pool
             }
             else
             {
-                CountAll--;
                 actionOnDestroy?.Invoke(element);
             }
         }
@@ -80,7 +75,6 @@ namespace UnityEngine.Pool
             {
                 actionOnDestroy?.Invoke(inactive.Pop());
             }
-            CountAll = 0;
         }
 
         public void Dispose()
