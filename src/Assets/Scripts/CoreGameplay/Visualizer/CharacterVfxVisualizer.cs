@@ -161,9 +161,8 @@ namespace QuavoVan.CoreGameplay
             if (cancellationTokenSource?.Token.CanBeCanceled == true)
             {
                 cancellationTokenSource.Cancel();
-                return;
             }
-            cancellationTokenSource = new CancellationTokenSource();
+            var tokenSource = cancellationTokenSource = new CancellationTokenSource();
 
             IEnumerable<Renderer> modelRenderers = entity.GetAllModelGraphicPart();
             if (modelRenderers == null)
@@ -183,15 +182,21 @@ namespace QuavoVan.CoreGameplay
                     mainMaterial.SetInt("_Fresnel_Active", 1);
                 }
 
-                await UniTask.Delay(100, cancellationToken: cancellationTokenSource.Token);
+                await UniTask.Delay(100, cancellationToken: tokenSource.Token);
+            }
+            catch (OperationCanceledException)
+            {
             }
             finally
             {
-                cancellationTokenSource = null;
-
-                foreach (var mainMaterial in mainMaterials)
+                if (cancellationTokenSource == tokenSource)
                 {
-                    mainMaterial.SetInt("_Fresnel_Active", 0);
+                    cancellationTokenSource = null;
+
+                    foreach (var mainMaterial in mainMaterials)
+                    {
+                        mainMaterial.SetInt("_Fresnel_Active", 0);
+                    }
                 }
             }
         }

@@ -62,7 +62,7 @@ namespace QuavoVan.CoreGameplay
             TargetRpcSyncData(connection, VfxData.ID);
         }
 
-        [ObserversRpc]
+        [TargetRpc]
         private void TargetRpcSyncData(NetworkConnection connection, string vfxId)
         {
             IArenaVfxData vfxData = AContentProvider.Instance.GetVfxData(vfxId);

@@ -54,6 +54,7 @@ namespace QuavoVan.CoreGameplay
             if (vfxData == null)
                 return;
             InitializeVfx(vfxData);
+            this.followEntity = followEntity;
             DoFollowTarget(followEntity, vfxData.AttachBoneName);
         }
 
@@ -80,6 +81,16 @@ namespace QuavoVan.CoreGameplay
             }
 
             Hide();
+        }
+
+        public override void Hide()
+        {
+            if (followEntity is IArenaAttackableEntity attackableEntity)
+            {
+                attackableEntity.onUnitDie -= OnUnitDie;
+            }
+
+            base.Hide();
         }
 
         [ObserversRpc]

@@ -23,7 +23,7 @@ namespace QuavoVan.CoreGameplay
             if (VfxData == null)
                 return;
 
-            GraphicHolder.transform.position = followEntity.transform.position;
+            GraphicHolder.transform.position = followTarget.position;
         }
 
         public override void Show(IArenaEntity followEntity)
@@ -46,6 +46,16 @@ namespace QuavoVan.CoreGameplay
             }
 
             Hide();
+        }
+
+        public override void Hide()
+        {
+            if (followEntity is IArenaAttackableEntity attackableEntity)
+            {
+                attackableEntity.onUnitDie -= OnUnitDie;
+            }
+
+            base.Hide();
         }
 
         private async void DoFollowTarget(ArenaEntity followEntity, string attachBoneName)

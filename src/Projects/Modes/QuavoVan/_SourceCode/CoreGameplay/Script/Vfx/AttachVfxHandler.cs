@@ -43,6 +43,7 @@ namespace QuavoVan.CoreGameplay
             }
 
             InitializeVfx(vfxData);
+            this.attachEntity = attachEntity;
             DoAttachTarget(attachEntity, vfxData.AttachBoneName);
         }
 
@@ -70,6 +71,16 @@ namespace QuavoVan.CoreGameplay
             }
 
             Hide();
+        }
+
+        public override void Hide()
+        {
+            if (attachEntity is IArenaAttackableEntity attackableEntity)
+            {
+                attackableEntity.onUnitDie -= OnUnitDie;
+            }
+
+            base.Hide();
         }
 
         [ObserversRpc]

@@ -73,6 +73,11 @@ namespace QuavoVan.CoreGameplay
 
         public override void Hide()
         {
+            if (attachEntity is IArenaAttackableEntity attackableEntity)
+            {
+                attackableEntity.onUnitDie -= OnUnitDie;
+            }
+
             if (GraphicHolder)
             {
                 Destroy(GraphicHolder.gameObject);
