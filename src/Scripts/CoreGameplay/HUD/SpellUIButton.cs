@@ -56,7 +56,7 @@ namespace QuavoVan.CoreGameplay
                 var sprite = await ArenaServiceLocator.GetService<CombatSystem.Core.IGraphicLoader>()
                     .LoadSpriteAsync(iconPath);
 
-                if (iconPath == null)
+                if (sprite == null)
                     return;
 
                 spellIcon.sprite = sprite;

@@ -28,7 +28,7 @@ namespace QuavoVan.CoreGameplay
 
         public virtual async void AnimationShow(Action callback = null)
         {
-            transform.DOMoveY(0.3f, 0.6f).SetEase(Ease.InSine);
+            transform.DOMoveY(transform.position.y + 0.3f, 0.6f).SetEase(Ease.InSine);
             Color textColor = text.color;
             textColor.a = 0;
             DOVirtual.Float(0f, 1f, 0.1f, (value) =>

@@ -46,11 +46,11 @@ namespace QuavoVan.CoreGameplay
         public void ShowBulletBar(bool value, RangeAttackSpell spell = null)
         {
             this.isShowBulletBar = value;
-            this.rangeAttackSpell = spell;
             if (IsServer)
             {
                 this.ClientRpcShowBulletBar(value, spell);
             }
+            this.rangeAttackSpell = spell;
         }
 
         [ObserversRpc]

@@ -31,7 +31,7 @@ namespace QuavoVan.CoreGameplay
             base.SetActive(value);
             if (spellOwner.TryGetComponent<CharacterBulletBarHandler>(out var bulletBarHandler))
             {
-                bulletBarHandler.ShowBulletBar(true, this);
+                bulletBarHandler.ShowBulletBar(value, this);
             }
         }
 

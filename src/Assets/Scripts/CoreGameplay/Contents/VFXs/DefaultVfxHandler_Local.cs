@@ -72,9 +72,9 @@ namespace QuavoVan.CoreGameplay
             InitializeGraphic();
         }
 
-        protected virtual void InitializeGraphic()
+        protected virtual async void InitializeGraphic()
         {
-            LoadGraphic(VfxData.GraphicPath, VfxData.GraphicPositionOffset, VfxData.GraphicRotationOffset);
+            await LoadGraphic(VfxData.GraphicPath, VfxData.GraphicPositionOffset, VfxData.GraphicRotationOffset);
         }
 
         public virtual async Task LoadGraphic(string modelPath, Vector3 graphicPositionOffset,

@@ -41,7 +41,7 @@ namespace QuavoVan.CoreGameplay
 
         protected void Start()
         {
-            textPool = new ObjectPool<WorldEventText>(CreateText, OnGetText, OnReleaseText, OnDestroyText, true, 100, 200);
+            textPool = new ObjectPool<WorldEventText>(CreateText, OnGetText, OnReleaseText, OnDestroyText, true, defaultTextCount, maxTextCount);
 
         }
         protected virtual void OnShowDamageText(object obj)
@@ -95,7 +95,7 @@ namespace QuavoVan.CoreGameplay
         }
         private void OnDestroyText(WorldEventText text)
         {
-
+            Destroy(text.gameObject);
         }
     }
 }
