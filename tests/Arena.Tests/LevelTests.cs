@@ -15,6 +15,8 @@ namespace Arena.Tests
             using var room = Room.Playing(1);
             var hero = Room.Hero("Player -1");
             var crate = Object.FindObjectsOfType<LevelCrateProp>().Single(c => c.transform.position == new Vector3(-6f, 0f, 10f));
+            var blocker = (BoxCollider)((LevelPropColliderController)crate.EntityCollider).PropCollider;
+            Assert.Equal((new Vector3(1.5f, 1.5f, 1.5f), new Vector3(0f, 0.75f, 0f)), (blocker.size, blocker.center)); // the crate's data
             room.Command("move 0 1");
             room.Command("wait 1.5");
             room.Command("stop");
@@ -34,6 +36,33 @@ namespace Arena.Tests
             room.Command("stop");
             Assert.Matches("Player -1 .* power-ups 1", room.Command("screen"));
             Assert.Equal(120f, hero.Stats.GetStatTotal(CharacterStatType.ATK));
+
+            var headUI = hero.GetComponentInChildren<CharacterHeadUI>();
+            CoreGamePlayEventManager.coreGameplayEventDispatcher.PostEvent(CoreGameplayEventID.EntityTakeDamage, new TakeDamageData(Room.Hero("Bot 2"), hero, 2000f));
+            room.Run(0.1f);
+            Assert.True(hero.IsDead());
+            Assert.Equal("PowerUpAtk", Object.FindObjectsOfType<PowerUpEntity>().Single().PowerUpData.ID); // dropped once, and no longer counted
+            Assert.Equal("0", headUI.textPowerUpCollected.text);
+        }
+
+        [Fact]
+        public void LoadedGraphicsTakeTheRotationOffsetAndTheAnimator()
+        {
+            using var room = Room.Playing(1);
+            CoreGamePlayEventManager.coreGameplayEventDispatcher.PostEvent(CoreGameplayEventID.CreatePowerUp, new CreatePowerUpEventData("PowerUpHp", new Vector3(0f, 0f, -6f)));
+            room.Run(0.1f);
+            var hero = Room.Hero("Bot 2");
+            var crate = Object.FindObjectsOfType<LevelCrateProp>().First();
+            var powerUp = Object.FindObjectsOfType<PowerUpEntity>().Single();
+            var turn = Quaternion.Euler(0f, 90f, 0f);
+
+            _ = hero.LoadGraphic(hero.CharacterData.ModelCode, "Hero", hero.SelectedSkinId, Vector3.zero, turn);
+            _ = crate.LoadGraphic("LevelCrate", "Hero", crate.SelectedSkinId, Vector3.zero, turn);
+            _ = powerUp.LoadGraphic("PowerUpHp", null, 0, Vector3.zero, turn);
+            room.Run(0.1f);
+
+            Assert.Equal(new[] { turn, turn, turn }, new[] { hero.Model, crate.Model, powerUp.Model }.Select(model => model.transform.localRotation));
+            Assert.Equal("Hero", crate.Model.GetComponent<Animator>()?.runtimeAnimatorController?.name);
         }
 
         [Fact]

@@ -92,6 +92,12 @@ namespace QuavoVan.CoreGameplay
                     CoreGameplayEventID.CreatePowerUp,
                     new CreatePowerUpEventData(collectedPowerUps[i], dropPosition));
             }
+
+            collectedPowerUps.RemoveRange(0, dropCount);
+            if (IsServer)
+            {
+                ClientRpcUpdateCollectedPowerUp(collectedPowerUps.Count);
+            }
         }
 
         private Vector3 GetRandomDropPosition()

@@ -204,10 +204,10 @@ namespace QuavoVan.CoreGameplay
         }
 
         [ObserversRpc]
-        private void ClientRpcLoadGraphic(string modelPath, string animatorPath, int skinId,
+        private async void ClientRpcLoadGraphic(string modelPath, string animatorPath, int skinId,
             Vector3 graphicPositionOffset, Quaternion graphicRotationOffset)
         {
-            DoLoadGraphic(modelPath, animatorPath, skinId, graphicPositionOffset, graphicRotationOffset);
+            await DoLoadGraphic(modelPath, animatorPath, skinId, graphicPositionOffset, graphicRotationOffset);
         }
 
         protected virtual async Task DoLoadGraphic(string modelPath, string animatorPath, int skinId,
@@ -219,7 +219,7 @@ namespace QuavoVan.CoreGameplay
                 GameObject modelPrefab = await graphicLoader.LoadCharacterModelAsync($"{modelPath}_{skinId:00}");
                 RuntimeAnimatorController animatorController = await graphicLoader.LoadAnimatorAsync(animatorPath);
                 GameObject model = Instantiate(modelPrefab, graphicHolder);
-                model.transform.SetLocalPositionAndRotation(graphicPositionOffset, Quaternion.identity);
+                model.transform.SetLocalPositionAndRotation(graphicPositionOffset, graphicRotationOffset);
                 model.TryGetComponent(out Animator animator);
                 if (animatorController != null && animator == null)
                 {
@@ -474,6 +474,7 @@ namespace QuavoVan.CoreGameplay
             gameObject.name = name;
         }
 
+        [ObserversRpc]
         private void ClientRpcSetName(string name)
         {
             DoSetName(name);

@@ -56,7 +56,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void CloneCollider()
         {
-	        var collider = ColliderDetector.GetCollider();
+	        var collider = ColliderDetector?.GetCollider();
 	        if (PropCollider != null)
 	        	Destroy(PropCollider);
 
@@ -68,6 +68,9 @@ namespace QuavoVan.CoreGameplay
 
 	        foreach (var field in type.GetFields()) 
 		        field.SetValue(PropCollider, field.GetValue(collider));
+	        foreach (var property in type.GetProperties(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+		        property.SetValue(PropCollider, property.GetValue(collider));
+	        PropCollider.isTrigger = collider.isTrigger;
         }
     }
 }

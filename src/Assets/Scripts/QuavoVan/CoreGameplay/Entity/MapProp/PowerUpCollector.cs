@@ -113,7 +113,7 @@ namespace QuavoVan.CoreGameplay
                 }
 
                 GameObject modelObject = GameObject.Instantiate(modelPrefab, this.graphicHolder);
-                modelObject.transform.SetLocalPositionAndRotation(graphicPositionOffset, Quaternion.identity);
+                modelObject.transform.SetLocalPositionAndRotation(graphicPositionOffset, graphicRotationOffset);
 
                 modelObject.TryGetComponent(out Animator animator);
 

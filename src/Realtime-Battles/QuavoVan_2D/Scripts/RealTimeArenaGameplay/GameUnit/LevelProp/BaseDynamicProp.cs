@@ -44,7 +44,7 @@ namespace QuavoVan.CoreGameplay
         public override void ApplyColliderData(IColliderSize colliderSize)
         {
             base.ApplyColliderData(colliderSize);
-            if (EntityCollider is LevelPropColliderController controller)
+            if (EntityCollider is LevelPropColliderController controller && controller.PropCollider != null)
                 controller.PropCollider.isTrigger = PropData.Walkable;
         }
         protected BaseDynamicPropSyncData CreatePropSyncData()
@@ -95,10 +95,10 @@ namespace QuavoVan.CoreGameplay
                 RuntimeAnimatorController animatorController = null;
                 if (!string.IsNullOrEmpty(animatorPath))
                 {
-                    await graphicLoader.LoadAnimatorAsync(animatorPath);
+                    animatorController = await graphicLoader.LoadAnimatorAsync(animatorPath);
                 }
                 GameObject modelObject = Object.Instantiate(modelPrefab, graphicHolder);
-                modelObject.transform.SetLocalPositionAndRotation(graphicPositionOffset, Quaternion.identity);
+                modelObject.transform.SetLocalPositionAndRotation(graphicPositionOffset, graphicRotationOffset);
                 if (!modelObject.TryGetComponent(out Animator animator))
                 {
                     if (animatorController != null)

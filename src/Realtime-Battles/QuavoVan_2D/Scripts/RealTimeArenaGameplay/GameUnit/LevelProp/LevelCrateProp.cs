@@ -118,6 +118,7 @@ namespace QuavoVan.CoreGameplay
         {
             SetCurrentHp(Mathf.Max(0, CurrentHP - damage));
             if (IsServer) ClientRpcSetCurrentHp(CurrentHP);
+            onUnitTakeDamage?.Invoke(this, damage);
             if (CurrentHP == 0) Die(from);
         }
         [ObserversRpc]
