@@ -4,10 +4,10 @@ namespace QuavoVan
 {
     public static class TimeUtil
     {
-        // Unix time of the given UTC moment, in milliseconds (the callers divide the differences by 1000 to get seconds).
+        // Unix time of the given UTC moment, in seconds.
         public static long ToTimestampSeconds(DateTime utcNow)
         {
-            return new DateTimeOffset(utcNow).ToUnixTimeMilliseconds();
+            return new DateTimeOffset(utcNow).ToUnixTimeSeconds();
         }
     }
 }

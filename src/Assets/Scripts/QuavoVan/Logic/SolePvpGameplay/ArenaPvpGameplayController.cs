@@ -213,7 +213,7 @@ namespace QuavoVan.SolePvpGameplay
                     }
                 }
             }
-            float timePass = (TimeUtil.ToTimestampSeconds(DateTime.UtcNow) - startTimeServer) / 1000f;
+            float timePass = TimeUtil.ToTimestampSeconds(DateTime.UtcNow) - startTimeServer;
             ShowStartWindow(clientPlayer.PlayerID, gameData, currentStartCountdown - timePass);
         }
 

@@ -34,7 +34,7 @@ namespace QuavoVan.CoreGameplay
         protected override void Registered()
         {
             base.Registered();
-            _initialValue = _value;
+            _initialValue = new CharacterStat(_value.BaseValue, _value.Minimum, _value.Maximum, _value.CalculatingType) { FlatBonus = _value.FlatBonus, PercentBonus = _value.PercentBonus };
         }
 
         void AddOperation(CustomOperation operation, CharacterStat next, bool asServer)
@@ -81,7 +81,7 @@ namespace QuavoVan.CoreGameplay
                             : (int)(change.Data.Maximum * 1000);
                         break;
                     case CustomOperation.Minimum:
-                        dirtySyncIndex = float.IsPositiveInfinity(change.Data.Minimum)
+                        dirtySyncIndex = float.IsNegativeInfinity(change.Data.Minimum)
                             ? int.MinValue
                             : (int)(change.Data.Minimum * 1000);
                         break;
@@ -131,12 +131,14 @@ namespace QuavoVan.CoreGameplay
                         OnChange?.Invoke(operation, next, asServer);
                         break;
                     case CustomOperation.Maximum:
-                        next.Maximum = reader.ReadInt32() / 1000f;
+                        var maximum = reader.ReadInt32();
+                        next.Maximum = maximum == int.MaxValue ? float.PositiveInfinity : maximum / 1000f;
                         SetValue(asServer, next);
                         OnChange?.Invoke(operation, next, asServer);
                         break;
                     case CustomOperation.Minimum:
-                        next.Minimum = reader.ReadInt32() / 1000f;
+                        var minimum = reader.ReadInt32();
+                        next.Minimum = minimum == int.MinValue ? float.NegativeInfinity : minimum / 1000f;
                         SetValue(asServer, next);
                         OnChange?.Invoke(operation, next, asServer);
                         break;
@@ -158,8 +160,8 @@ namespace QuavoVan.CoreGameplay
         {
             base.ResetState();
             _changed.Clear();
-            _value = _initialValue;
-            _clientValue = _initialValue;
+            SetValue(true, _initialValue);
+            SetValue(false, _initialValue);
             _valuesChanged = false;
         }
 

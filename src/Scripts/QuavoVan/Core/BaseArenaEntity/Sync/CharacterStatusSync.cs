@@ -24,7 +24,8 @@ namespace QuavoVan.CoreGameplay
         protected override void Registered()
         {
             base.Registered();
-            _initialValue = _value;
+            _initialValue = new CharacterStatus(_value.BaseValue, _value.Logic);
+            _initialValue.SetModifiers(_value.Modifiers);
         }
 
         private void AddOperation(CustomOperation operation, CharacterStatus next, bool asServer)
@@ -120,8 +121,8 @@ namespace QuavoVan.CoreGameplay
         {
             base.ResetState();
             _changed.Clear();
-            _value = _initialValue;
-            _clientValue = _initialValue;
+            SetValue(true, _initialValue);
+            SetValue(false, _initialValue);
             _valuesChanged = false;
         }
 

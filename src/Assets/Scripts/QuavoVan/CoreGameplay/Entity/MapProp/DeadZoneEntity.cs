@@ -122,8 +122,8 @@ namespace QuavoVan.CoreGameplay
                 case State.SizeChanging:
                     {
                         long syncTimestamp = TimeUtil.ToTimestampSeconds(DateTime.UtcNow);
-                        long diffInMiliseconds = syncTimestamp - syncTime;
-                        DoChangeDeadZoneSize(data.currentSize, data.nextSize, data.currentSizeChangeDuration + diffInMiliseconds / 1000f, data.sizeChangeDuration);
+                        long diffInSeconds = syncTimestamp - syncTime;
+                        DoChangeDeadZoneSize(data.currentSize, data.nextSize, data.currentSizeChangeDuration + diffInSeconds, data.sizeChangeDuration);
                         break;
                     }
                 case State.Stopped:
@@ -283,8 +283,13 @@ namespace QuavoVan.CoreGameplay
 
         void ChangeToSizeChanging()
         {
+            if (currentSafeZoneSize <= 0)
+            {
+                currentState = DeadZoneEntity.State.Stopped;
+                return;
+            }
             currentZoneChangeDuration = 0f;
-            nextSafeZoneSize = currentSafeZoneSize - sizeDecreasePercent;
+            nextSafeZoneSize = Mathf.Max(0, currentSafeZoneSize - sizeDecreasePercent);
             currentState = DeadZoneEntity.State.SizeChanging;
             if (IsServer)
             {
