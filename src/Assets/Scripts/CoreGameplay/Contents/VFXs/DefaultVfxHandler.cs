@@ -136,10 +136,10 @@ namespace QuavoVan.CoreGameplay
         }
 
         [ObserversRpc]
-        private void ClientRpcLoadGraphic(string modelPath, Vector3 graphicPositionOffset,
+        private async void ClientRpcLoadGraphic(string modelPath, Vector3 graphicPositionOffset,
             Quaternion graphicRotationOffset)
         {
-            DoLoadGraphic(modelPath, graphicPositionOffset, graphicRotationOffset);
+            await DoLoadGraphic(modelPath, graphicPositionOffset, graphicRotationOffset);
         }
 
 
