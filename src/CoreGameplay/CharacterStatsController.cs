@@ -113,7 +113,7 @@ namespace QuavoVan.CoreGameplay
                 {CharacterStatType.Reload_Speed,    new CharacterStat(statData.ReloadSpeed,     0.1f, 2f,  StatCalculatingType.TimeReduce)},
                 {CharacterStatType.SkillCdRate,     new CharacterStat(statData.HeroSkillCdRate, 1f,   2f,  StatCalculatingType.TimeReduce)},
                 {CharacterStatType.MaxHpPercentRegen,   new CharacterStat(statData.MaxHpPercentRegen,   0f,   9999, StatCalculatingType.Normal)},
-                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           3f,   0f, StatCalculatingType.Rate)},
+                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           0f,   3f, StatCalculatingType.Rate)},
                 {CharacterStatType.HealingModify,       new CharacterStat(statData.HealingModify,       1.5f, 4f, StatCalculatingType.Rate)},
                 {CharacterStatType.TurnSpeed,           new CharacterStat(statData.TurnSpeed,           0f,   30, StatCalculatingType.Normal)},
             };

@@ -33,6 +33,34 @@ namespace Arena.Tests
         }
 
         [Fact]
+        public void LifeStealStartsAtZeroAndTakesItsModifiers()
+        {
+            using var room = Room.Playing(1);
+            var hero = Room.Hero("Player -1");
+            Assert.Equal(0f, hero.Stats.GetStatTotal(CharacterStatType.LifeSteal));
+
+            hero.AddStatModifiers(new[] { new CharacterStatModifier { stat = CharacterStatType.LifeSteal, flatBonus = 0.2f } });
+            Assert.Equal(0.2f, hero.Stats.GetStatTotal(CharacterStatType.LifeSteal));
+        }
+
+        // The host is the server and a client at once: a hit and a death reach the hero's listeners once each.
+        [Fact]
+        public void HitAndDeathReachTheListenersOnceOnTheHost()
+        {
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
+            var bot = Room.Hero("Bot 2");
+            int hits = 0, deaths = 0;
+            bot.onUnitTakeDamage += (entity, damage) => hits++;
+            bot.onUnitDie += (suspect, victim) => deaths++;
+
+            bot.TakeDamage(player, 400f);
+            Assert.Equal(1, hits);
+            bot.TakeDamage(player, 600f);
+            Assert.Equal((2, 1), (hits, deaths));
+        }
+
+        [Fact]
         public void StatusAndNeedsEveryModifierOrNeedsAny()
         {
             var canMove = new CharacterStatus(true, CharacterStatusLogic.And);

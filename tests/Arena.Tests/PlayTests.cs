@@ -106,6 +106,7 @@ namespace Arena.Tests
             Assert.StartsWith("unknown command", room.Command("mvoe 1 0"));
             Assert.StartsWith("unknown command", room.Command("cast x"));
             Assert.Equal("the hero has no skill 4", room.Command("cast 4 1 0"));
+            Room.Hero("Player -1").CastSpell(3, Vector3.right, false);
             Assert.Null(room.Command("wait 0.1"));
         }
     }

@@ -92,7 +92,7 @@ namespace QuavoVan.CoreGameplay
                 {CharacterStatusType.CanTakeDamage, new CharacterStatus(true, CharacterStatusLogic.And)},
                 {CharacterStatusType.LockMovement, new CharacterStatus(false, CharacterStatusLogic.Or)},
                 {CharacterStatusType.LockRotation, new CharacterStatus(false, CharacterStatusLogic.Or)},
-                {CharacterStatusType.CanTakeHeal, new CharacterStatus(true, CharacterStatusLogic.Or)},
+                {CharacterStatusType.CanTakeHeal, new CharacterStatus(true, CharacterStatusLogic.And)},
                 {CharacterStatusType.CanBeTargeted, new CharacterStatus(true, CharacterStatusLogic.And)},
                 {CharacterStatusType.CanCastSpell, new CharacterStatus(true, CharacterStatusLogic.And)},
                 {CharacterStatusType.CanTakeBuff, new CharacterStatus(true, CharacterStatusLogic.And)}

@@ -449,7 +449,10 @@ namespace QuavoVan.CoreGameplay
         protected virtual void DoClientDie(ArenaEntity suspect)
         {
             ActiveHeadUI(false);
-            onUnitDie?.Invoke(suspect, this);
+            if (!IsServer)
+            {
+                onUnitDie?.Invoke(suspect, this);
+            }
         }
 
         public virtual void Move(Vector3 direction)
@@ -504,7 +507,10 @@ namespace QuavoVan.CoreGameplay
         [ObserversRpc]
         private void ClientRpcTakeDamage(float damage)
         {
-            onUnitTakeDamage?.Invoke(this, damage);
+            if (!IsServer)
+            {
+                onUnitTakeDamage?.Invoke(this, damage);
+            }
             VfxVisualizer.TriggerHitVfx();
         }
         
@@ -621,7 +627,7 @@ namespace QuavoVan.CoreGameplay
             }
             
             var spell = GetNormalAttackSpell();
-            if (!spell.CanCast())
+            if (spell == null || !spell.CanCast())
             {
                 return;
             }
@@ -645,7 +651,7 @@ namespace QuavoVan.CoreGameplay
         {
             IArenaSpell spell = GetSpellByIndex(spellIndex);
 
-            if (!CanCastSpell(spell))
+            if (spell == null || !CanCastSpell(spell))
             {
                 return;
             }
