@@ -136,6 +136,13 @@ namespace Arena.Tests
             Assert.Equal(2, bot.BuffHandler.Buffs.Count());
             Assert.Equal(2, Vfx<FollowVfxHandler_Local>("CommonHeal").Length);
             Assert.True(room.RunUntil(() => !bot.BuffHandler.Buffs.Any(), 1.5f));
+            var noHeal = new CharacterStatusModifier(CharacterStatusType.CanTakeHeal, false);
+            bot.AddStatusModifier(noHeal);
+            bot.TakeBuff("CommonHeal", player, bot);
+            room.Run(0.1f);
+            Assert.Equal(800f, bot.Attributes.CurrentHP);
+            bot.RemoveStatusModifier(noHeal);
+            Assert.True(room.RunUntil(() => !bot.BuffHandler.Buffs.Any(), 1.5f));
 
             var start = bot.transform.position;
             bot.TakeBuff("CommonKnockback", player, bot, Vector3.right);
@@ -161,6 +168,42 @@ namespace Arena.Tests
             room.Run(1.5f);
             Assert.False(bot.Statuses.GetStatusValue(CharacterStatusType.Stun));
             Assert.Equal(0, bot.GetGraphicPart("Body").material.GetInt("_Freeze_Active"));
+        }
+
+        // A damage effect's percent part scales with the attack of the buff's source (Jack, 100), not its target's (Luna, 150).
+        [Fact]
+        public void PercentDamageScalesWithTheSourcesAttack()
+        {
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
+            var bot = Room.Hero("Bot 2");
+
+            bot.TakeBuff("CommonSlow", player, bot);
+            new DamageEffect(0f, 100f).OnTrigger(BuffMoment.OnAdd, Assert.Single(bot.BuffHandler.Buffs));
+            room.Run(0.1f);
+            Assert.Equal(900f, bot.Attributes.CurrentHP);
+        }
+
+        // At 120 frames a second (8.33 ms each) the burn still ticks each second and ends after its 3.5 s.
+        [Fact]
+        public void BurnKeepsItsTimeAtAHighFrameRate()
+        {
+            using var room = Room.Playing(1);
+            var player = Room.Hero("Player -1");
+            var bot = Room.Hero("Bot 2");
+            void Frames(float seconds)
+            {
+                for (int i = 0; i < (int)(seconds * 120f); i++)
+                {
+                    StandIn.Engine.Step(1f / 120f);
+                }
+            }
+
+            bot.TakeBuff("CommonBurn", player, bot);
+            Frames(1.02f);
+            Assert.Equal(900f, bot.Attributes.CurrentHP);
+            Frames(2.5f);
+            Assert.Empty(bot.BuffHandler.Buffs);
         }
 
         // The normal-attack kinds: melee (Sword), gun (Pistol) and shotgun (Shotgun) play in match 1; the Bow's plain

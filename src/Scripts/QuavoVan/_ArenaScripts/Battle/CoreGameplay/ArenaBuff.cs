@@ -16,7 +16,8 @@ namespace QuavoVan.CoreGameplay
         [SerializeField]
         protected ArenaEntity target;
         [SyncVar]
-        public int currentDuration;
+        public float currentDuration;
+        protected float currentTickTime;
         public event BuffAction onBuffEnd;
         public event BuffAction onBuffActive;
         public event BuffAction onBuffStack;
@@ -26,8 +27,8 @@ namespace QuavoVan.CoreGameplay
 
         public IEnumerable<IArenaBuffEffect> BuffEffects => buffEffects;
         public int InitDuration { get; protected set; }
-        public int CurrentDuration { get => currentDuration; protected set => currentDuration = value; }
-        public int CurrentTickTime { get; protected set; }
+        public int CurrentDuration { get => (int)currentDuration; protected set => currentDuration = value; }
+        public int CurrentTickTime { get => (int)currentTickTime; protected set => currentTickTime = value; }
         [field: SerializeField]
         public int StackCount { get; protected set; }
         public bool IsEnd { get; protected set; }
@@ -141,8 +142,8 @@ namespace QuavoVan.CoreGameplay
             {
                 return;
             }
-            CurrentDuration = (int)Mathf.Min(CurrentDuration + (delta * 1000), InitDuration);
-            if (CurrentDuration == InitDuration)
+            currentDuration = Mathf.Min(currentDuration + (delta * 1000), InitDuration);
+            if (currentDuration == InitDuration)
             {
                 End();
             }
@@ -154,8 +155,8 @@ namespace QuavoVan.CoreGameplay
             {
                 return;
             }
-            CurrentTickTime = (int)Mathf.Min(CurrentTickTime + (delta * 1000), BuffData.Tick);
-            if (CurrentTickTime == BuffData.Tick)
+            currentTickTime = Mathf.Min(currentTickTime + (delta * 1000), BuffData.Tick);
+            if (currentTickTime == BuffData.Tick)
             {
                 CurrentTickTime = 0;
                 Trigger(BuffMoment.OnTick);
@@ -252,6 +253,7 @@ namespace QuavoVan.CoreGameplay
             }
         }
 
+        [ObserversRpc]
         void ClientRpcSetTarget(ArenaEntity target)
         {
             this.target = target;

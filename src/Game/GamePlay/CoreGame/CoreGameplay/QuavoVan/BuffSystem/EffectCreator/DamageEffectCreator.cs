@@ -53,7 +53,7 @@ namespace QuavoVan.CoreGameplay
                 return 0;
             }
 
-            var rawDamage = this.flatDamage + targetAttackableEntity.GetAttackDamage() * this.percentDamageScale / 100.0f;
+            var rawDamage = this.flatDamage + (buff.Source as IArenaAttackableEntity).GetAttackDamage() * this.percentDamageScale / 100.0f;
             return Mathf.Max(0, targetAttackableEntity.ReduceDamage(rawDamage));
         }
     }

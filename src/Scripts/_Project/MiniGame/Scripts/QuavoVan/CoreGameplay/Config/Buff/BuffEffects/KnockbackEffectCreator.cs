@@ -77,7 +77,7 @@ namespace QuavoVan.CoreGameplay
 
                 if (buff.Target.GetContainer().TryGetComponent(out IAISupporter supporter))
                 {
-                    supporter.DisableNavAgent();
+                    supporter.ActiveNavAgent();
                 }
             }
 
