@@ -15,10 +15,15 @@ namespace Arena.Tests
             using var room = Room.Playing(4);
             var buck = Room.Hero("Player -1");
             var jack = Room.Hero("Bot 2");
+            // The angles of the flying projectiles of that data from the aim (-5, -4), in whole degrees.
+            float[] Spread(string projectileId) => Object.FindObjectsOfType<BaseWeaponBullet>().Where(b => b.ProjectileData.ID == projectileId)
+                .Select(b => Mathf.Round(Vector3.SignedAngle(new Vector3(-5f, 0f, -4f), b.transform.forward, Vector3.up))).OrderBy(a => a).ToArray();
 
             room.Command("cast 3 -5 -4");
-            room.Command("wait 0.8");
-            Assert.Equal(800f, jack.Attributes.CurrentHP);
+            room.Command("wait 0.2");
+            Assert.Equal(new[] { -10f, 0f, 10f }, Spread("BuckSkill3Knife"));
+            room.Command("wait 0.6");
+            Assert.Equal(900f, jack.Attributes.CurrentHP);
             Assert.Contains("number: 100 at (-5.0, -2.0)", room.Command("screen"));
 
             room.Command("cast 1");
@@ -28,7 +33,7 @@ namespace Arena.Tests
             room.Command("cast 2 -5 -4");
             room.Command("wait 0.75");
             Assert.True(Vector3.Distance(buck.transform.position, new Vector3(-3.9f, 0f, -1.1f)) < 0.2f, buck.transform.position.ToString());
-            Assert.Equal(800f - 325f, jack.Attributes.CurrentHP);
+            Assert.Equal(900f - 325f, jack.Attributes.CurrentHP);
             Assert.True(jack.Statuses.GetStatusValue(CharacterStatusType.Stun));
             Assert.True(jack.GraphicHolder.localPosition.y > 0.1f, jack.GraphicHolder.localPosition.ToString());
 
@@ -36,6 +41,11 @@ namespace Arena.Tests
             {
                 Assert.Equal((int)BaseSpellState.Cooldown, buck.GetSpellByIndex(i).CurrentState);
             }
+
+            room.Command("wait 1");
+            room.Command("attack -5 -4");
+            room.Command("wait 0.2");
+            Assert.Equal(new[] { -16f, -8f, 0f, 8f, 16f }, Spread("Bullet"));
         }
     }
 }

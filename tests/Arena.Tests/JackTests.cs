@@ -48,5 +48,22 @@ namespace Arena.Tests
             room.Command("wait 1");
             Assert.Equal((int)BaseSpellState.Cooldown, jack.GetSpellByIndex(2).CurrentState);
         }
+
+        // While the head holds on to Luna, Buck stepping into it is not bitten too.
+        [Fact]
+        public void HeldHeadBitesNoSecondEnemy()
+        {
+            using var room = Room.Playing(1);
+            var luna = Room.Hero("Bot 2");
+            var buck = Room.Hero("Bot 3");
+
+            room.Command("cast 2 -5 -4");
+            Assert.True(room.RunUntil(() => luna.BuffHandler.Buffs.Any(), 1f));
+            var head = Object.FindObjectsOfType<JackSkill2Head>().Single().transform.position;
+            buck.SetPosition(new Vector3(head.x, 0f, head.z));
+            room.Run(0.5f);
+            Assert.Equal(1000f, buck.Attributes.CurrentHP);
+            Assert.Empty(buck.BuffHandler.Buffs);
+        }
     }
 }

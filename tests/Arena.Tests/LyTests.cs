@@ -25,6 +25,22 @@ namespace Arena.Tests
             Assert.Contains("number: 150 at (-5.0, -2.0)", room.Command("screen"));
         }
 
+        // A hit in the guard's wind-up, before the shield is up, does not cut the guard short.
+        [Fact]
+        public void GuardRisesAfterAHitInItsWindUp()
+        {
+            using var room = Room.Playing(3);
+            var ly = Room.Hero("Player -1");
+            var guard = ly.GetSpellByIndex(1);
+
+            room.Command("cast 2");
+            Assert.True(room.RunUntil(() => guard.CurrentState == (int)BaseSpellState.Casting, 0.5f));
+            ly.TakeDamage(Room.Hero("Bot 2"), 50f);
+            room.Run(0.3f);
+            Assert.Equal(300f, ly.Attributes.CurrentVirtualHP);
+            Assert.Equal((int)BaseSpellState.Channeling, guard.CurrentState);
+        }
+
         [Fact]
         public void BladeCutsLunaOutAndBackGuardShieldsLyFrenzySlashesFromAfarAndEachGoesOnCooldown()
         {

@@ -311,7 +311,7 @@ namespace QuavoVan.CoreGameplay
         
         protected Vector3 GetProjectileOffsetPosition(Vector3 direction, Vector3 offSet)
         {
-            var dirOffset = Vector3.Cross(direction, Vector3.up);
+            var dirOffset = Vector3.Cross(direction.normalized, Vector3.up);
             return (offSet.x * dirOffset) + (offSet.y * Vector3.up) + (offSet.z * direction.normalized);
         }
 

@@ -147,7 +147,7 @@ namespace QuavoVan.CoreGameplay
         }
         private void OnProjectileTriggerHit(Collider collider, IEntityColliderDetector collisionDetector)
         {
-            if (isHeadTurningBackToNeck)
+            if (isHeadTurningBackToNeck || isAttachingToTarget)
             {
                 return;
             }

@@ -240,7 +240,7 @@ namespace QuavoVan.CoreGameplay
             }
             else
             {
-                return index * this.rangeAttackSpellData.Recoil / this.rangeAttackSpellData.BulletPerLaunch - rangeAttackSpellData.Recoil / 2;
+                return (index + 0.5f) * this.rangeAttackSpellData.Recoil / this.rangeAttackSpellData.BulletPerLaunch - rangeAttackSpellData.Recoil / 2;
             }
         }
 

@@ -45,7 +45,7 @@ namespace QuavoVan.CoreGameplay
 
         protected float CalculateRecoil(int index, int numberOfKnives, float recoil)
         {
-            return index * recoil / numberOfKnives - recoil / 2;
+            return (index + 0.5f) * recoil / numberOfKnives - recoil / 2;
         }
 
         public override void SetDirection(Vector3 direction)

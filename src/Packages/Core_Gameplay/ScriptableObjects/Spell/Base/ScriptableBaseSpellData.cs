@@ -49,7 +49,7 @@ namespace QuavoVan.CoreGameplay
         [SerializeField] KeyValuePairData[] additionalData;
 
         public string ID => name;
-        public string Name => name;
+        public string Name => spellName;
         public string Description => description;
         public string IconPath => iconPath;
 

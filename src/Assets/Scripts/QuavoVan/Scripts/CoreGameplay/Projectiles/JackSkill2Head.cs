@@ -80,7 +80,7 @@ namespace QuavoVan.CoreGameplay
 
             if (IsServer)
             {
-                ClientRpcAttachToTarget(target);
+                ClientRpcAttachToTarget(target, initAttachDirection);
             }
         }
 
@@ -94,9 +94,10 @@ namespace QuavoVan.CoreGameplay
         }
 
         [ObserversRpc]
-        private void ClientRpcAttachToTarget(ArenaEntity target)
+        private void ClientRpcAttachToTarget(ArenaEntity target, Vector3 attachDirection)
         {
             currentState = HeadState.Attaching;
+            initAttachDirection = attachDirection;
             DoAttachToTarget(target);
         }
 

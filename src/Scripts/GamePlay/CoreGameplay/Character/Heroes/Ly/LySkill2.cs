@@ -43,7 +43,7 @@ namespace QuavoVan.CoreGameplay
         private void OnCharacterTakeDamage(IArenaAttackableEntity entity, float damage)
         {
             var currentState = (BaseSpellState)CurrentState;
-            if (currentState == BaseSpellState.Casting || currentState == BaseSpellState.Channeling)
+            if ((currentState == BaseSpellState.Casting && castFrameTriggered) || currentState == BaseSpellState.Channeling)
             {
                 buffedVirtualHp = Mathf.Max(0, buffedVirtualHp - damage);
                 if (buffedVirtualHp == 0)

@@ -104,9 +104,10 @@ namespace QuavoVan.CoreGameplay
                 return;
             }
 
+            var previousBonusTime = addedBonusTime;
             addedBonusTime = Mathf.Min(lySkill3Data.maxBonusDuration, addedBonusTime + lySkill3Data.killBonusDuration);
             Debug.Log($"before reduce channel time: {currentChannelTime}");
-            currentChannelTime = currentChannelTime - lySkill3Data.killBonusDuration;
+            currentChannelTime = currentChannelTime - (addedBonusTime - previousBonusTime);
             Debug.Log($"reduced channel time: {currentChannelTime}");
         }
     }

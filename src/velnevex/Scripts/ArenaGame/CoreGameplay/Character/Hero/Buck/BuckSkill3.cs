@@ -139,7 +139,7 @@ namespace QuavoVan.CoreGameplay
 
         protected float CalculateRecoil(int index)
         {
-            return index * buckSkill3Data.recoil / buckSkill3Data.numberOfKnives - buckSkill3Data.recoil / 2;
+            return (index + 0.5f) * buckSkill3Data.recoil / buckSkill3Data.numberOfKnives - buckSkill3Data.recoil / 2;
         }
         
         public override bool ValidateTarget(IArenaEntity entity)
