@@ -38,5 +38,21 @@ namespace Arena.Tests
             room.Command("wait 1");
             Assert.Contains("Player -1 at (-3.1, -0.5)", room.Command("screen"));
         }
+
+        // At 50 frames a second the carrot's arc does not end on a frame; it still lands where aimed and opens the field.
+        [Fact]
+        public void CarrotLandsAtAnyFrameRate()
+        {
+            using var room = Room.Playing(2);
+            var jack = Room.Hero("Bot 2");
+
+            room.Command("cast 1 -5 -4");
+            for (int i = 0; i < 75; i++)
+            {
+                StandIn.Engine.Step(1f / 50f);
+            }
+
+            Assert.Contains(jack.BuffHandler.Buffs, buff => buff.BuffData.ID == "LunaSkill1Haste");
+        }
     }
 }

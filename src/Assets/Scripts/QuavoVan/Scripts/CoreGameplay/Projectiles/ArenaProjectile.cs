@@ -73,7 +73,7 @@ namespace QuavoVan.CoreGameplay
 
                 var model = Instantiate(modelPrefab, transform.position, transform.rotation);
                 model.transform.SetParent(graphicHolder);
-                model.transform.SetLocalPositionAndRotation(graphicPositionOffset, Quaternion.identity);
+                model.transform.SetLocalPositionAndRotation(graphicPositionOffset, graphicRotationOffset);
                 model.SetActive(false);
 
                 //Load animator controller

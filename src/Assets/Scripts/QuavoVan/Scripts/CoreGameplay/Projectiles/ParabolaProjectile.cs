@@ -35,7 +35,7 @@ namespace QuavoVan.CoreGameplay
             }
 
             animationTime += delta * CurrentSpeed / 1000f;
-            animationTime %= calculateMaxHeight;
+            animationTime = Mathf.Min(animationTime, 1f);
 
             SetPosition(MathParabola.Parabola(initPosition, targetPosition, calculateMaxHeight, animationTime));
             if (Vector3.SqrMagnitude(Transform.Position - targetPosition) < 0.01f)
