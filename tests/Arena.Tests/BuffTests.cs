@@ -191,18 +191,11 @@ namespace Arena.Tests
             using var room = Room.Playing(1);
             var player = Room.Hero("Player -1");
             var bot = Room.Hero("Bot 2");
-            void Frames(float seconds)
-            {
-                for (int i = 0; i < (int)(seconds * 120f); i++)
-                {
-                    StandIn.Engine.Step(1f / 120f);
-                }
-            }
 
             bot.TakeBuff("CommonBurn", player, bot);
-            Frames(1.02f);
+            room.Run(1.02f, 1f / 120f);
             Assert.Equal(900f, bot.Attributes.CurrentHP);
-            Frames(2.5f);
+            room.Run(2.5f, 1f / 120f);
             Assert.Empty(bot.BuffHandler.Buffs);
         }
 

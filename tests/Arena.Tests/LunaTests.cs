@@ -47,10 +47,7 @@ namespace Arena.Tests
             var jack = Room.Hero("Bot 2");
 
             room.Command("cast 1 -5 -4");
-            for (int i = 0; i < 75; i++)
-            {
-                StandIn.Engine.Step(1f / 50f);
-            }
+            room.Run(1.5f, 1f / 50f);
 
             Assert.Contains(jack.BuffHandler.Buffs, buff => buff.BuffData.ID == "LunaSkill1Haste");
         }

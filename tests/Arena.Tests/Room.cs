@@ -46,11 +46,12 @@ namespace Arena.Tests
             return UnityEngine.Object.FindObjectsOfType<ArenaHero>().Single(hero => hero.Name == name);
         }
 
-        public void Run(float seconds)
+        // S seconds of play, at the start's frame rate or at the given frame time.
+        public void Run(float seconds, float frameTime = Program.FrameTime)
         {
-            for (float time = 0f; time < seconds && !Engine.QuitRequested; time += Program.FrameTime)
+            for (float time = 0f; time < seconds && !Engine.QuitRequested; time += frameTime)
             {
-                Engine.Step(Program.FrameTime);
+                Engine.Step(frameTime);
             }
         }
 
