@@ -9,16 +9,16 @@ namespace QuavoVan.SolePvpGameplay
     {
         [SerializeField]
         Transform[] spawnPoints;
-        int currentSpawnPoints;
+        int nextSpawnPointIndex;
 
         public Transform GetSpawnPoint()
         {
-            if (currentSpawnPoints >= spawnPoints.Length)
+            if (nextSpawnPointIndex >= spawnPoints.Length)
             {
-                currentSpawnPoints = 0;
+                nextSpawnPointIndex = 0;
             }
 
-            return spawnPoints[currentSpawnPoints++];
+            return spawnPoints[nextSpawnPointIndex++];
         }
 
         public override void OnStartClient()
