@@ -106,9 +106,9 @@ namespace QuavoVan.SolePvpGameplay
             var serverSyncTime = (long) reader.ReadDouble();
             var remainAlivePeto = reader.ReadInt32();
             var currentGameDuration = reader.ReadInt32();
-            var finishedPlayersCount = new List<int>();
-            reader.ReadList(ref finishedPlayersCount);
-            return new GameControllerSyncData(state, currentStartCountdown, serverSyncTime, remainAlivePeto, currentGameDuration, finishedPlayersCount);
+            var finishedPlayers = new List<int>();
+            reader.ReadList(ref finishedPlayers);
+            return new GameControllerSyncData(state, currentStartCountdown, serverSyncTime, remainAlivePeto, currentGameDuration, finishedPlayers);
         }
         #endregion GameControllerSyncData
     }
