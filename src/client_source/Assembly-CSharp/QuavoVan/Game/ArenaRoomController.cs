@@ -116,8 +116,8 @@ namespace QuavoVan
                 if(existPlayer != null)
                     existPlayer.Kick();
             }
-            var arena = playerManager.SpawnPlayerFor(connection);
-            var arenaPlayer = arena.GetComponent<ArenaNetworkPlayer>();
+            var playerObject = playerManager.SpawnPlayerFor(connection);
+            var arenaPlayer = playerObject.GetComponent<ArenaNetworkPlayer>();
             arenaPlayer.SetPlayerId(userId);
             playerManager.AddPlayer(userId, arenaPlayer);
             
@@ -126,16 +126,16 @@ namespace QuavoVan
         
         protected virtual void OnPlayerDisconnect(object obj)
         {
-            ArenaNetworkPlayer playerCharacter = (ArenaNetworkPlayer) obj;
-            if (playerCharacter == null)
+            ArenaNetworkPlayer player = (ArenaNetworkPlayer) obj;
+            if (player == null)
             {
                 return;
             }
             
-            if (playerManager.CheckExistPlayer(playerCharacter.PlayerID))
+            if (playerManager.CheckExistPlayer(player.PlayerID))
             {
-                gameController.OnPlayerLeft(playerCharacter);
-                playerManager.RemovePlayer(playerCharacter.PlayerID);
+                gameController.OnPlayerLeft(player);
+                playerManager.RemovePlayer(player.PlayerID);
             }
         }
 
