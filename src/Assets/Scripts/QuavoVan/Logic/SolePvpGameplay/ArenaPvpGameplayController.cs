@@ -388,7 +388,7 @@ namespace QuavoVan.SolePvpGameplay
             else
             {
                 var damageData = damageLogger.FilterLog(log => log.target == characterDieData.victim &&
-                            log.from is ArenaHero && TimeUtil.ToTimestampSeconds(DateTime.UtcNow) - log.time <= 3);
+                            log.from is ArenaHero && TimeUtil.ToTimestampSeconds(DateTime.UtcNow) - log.time <= Const.TAKE_DAMAGE_HISTORY_TIME);
                 if (damageData != null && damageData.Count() > 0)
                 {
                     heroSuspect = damageData.ToList()[0].from as ArenaHero;
