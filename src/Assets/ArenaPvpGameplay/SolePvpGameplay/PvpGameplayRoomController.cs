@@ -42,7 +42,7 @@ namespace QuavoVan.SolePvpGameplay
             try
             {
                 var httpResult = await APIManager.Data.ArenaViewModel.GetMatchInfo(id);
-                var result = new ArenaSoleGameData()
+                return new ArenaSoleGameData()
                 {
                     id = httpResult.id,
                     mode = httpResult.mode,
@@ -51,7 +51,6 @@ namespace QuavoVan.SolePvpGameplay
                     is_over = httpResult.is_over,
                     players = httpResult.players
                 };
-                return result;
             }
             catch (System.Exception exception)
             {
