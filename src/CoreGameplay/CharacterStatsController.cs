@@ -101,21 +101,21 @@ namespace QuavoVan.CoreGameplay
         {
             this.serverValues = new Dictionary<CharacterStatType, CharacterStat>()
             {
-                {CharacterStatType.HP,              new CharacterStat(statData.HP,              0f, 99999, StatCalculatingType.Normal)},
-                {CharacterStatType.ATK,             new CharacterStat(statData.ATK,             0f, 99999, StatCalculatingType.Normal)},
-                {CharacterStatType.DEF,             new CharacterStat(statData.DEF,             0f, 99999, StatCalculatingType.Normal)},
-                {CharacterStatType.EvadeRate,       new CharacterStat(statData.EvadeRate,       0f, 0.8f,  StatCalculatingType.Rate)},
-                {CharacterStatType.CritRate,        new CharacterStat(statData.CritRate,        0f, 0.8f,  StatCalculatingType.Rate)},
-                {CharacterStatType.CritDmgRate,     new CharacterStat(statData.CritDmgRate,     1.5f, 4f,  StatCalculatingType.Rate)},
-                {CharacterStatType.MoveSpeed,       new CharacterStat(statData.MoveSpeed,       0.5f, 5f,  StatCalculatingType.Normal)},
-                {CharacterStatType.AtkSpeed,        new CharacterStat(statData.AttackSpeed,     0.1f, 3f,  StatCalculatingType.Rate)},
-                {CharacterStatType.HpRegen,         new CharacterStat(statData.HpRegen,         0f,   1000,StatCalculatingType.Normal)},
-                {CharacterStatType.Reload_Speed,    new CharacterStat(statData.ReloadSpeed,     0.1f, 2f,  StatCalculatingType.TimeReduce)},
-                {CharacterStatType.SkillCdRate,     new CharacterStat(statData.HeroSkillCdRate, 1f,   2f,  StatCalculatingType.TimeReduce)},
-                {CharacterStatType.MaxHpPercentRegen,   new CharacterStat(statData.MaxHpPercentRegen,   0f,   9999, StatCalculatingType.Normal)},
-                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           0f,   3f, StatCalculatingType.Rate)},
-                {CharacterStatType.HealingModify,       new CharacterStat(statData.HealingModify,       1.5f, 4f, StatCalculatingType.Rate)},
-                {CharacterStatType.TurnSpeed,           new CharacterStat(statData.TurnSpeed,           0f,   30, StatCalculatingType.Normal)},
+                {CharacterStatType.HP,              new CharacterStat(statData.HP,              Const.CharacterStatConst.HP_MIN,              Const.CharacterStatConst.HP_MAX,              StatCalculatingType.Normal)},
+                {CharacterStatType.ATK,             new CharacterStat(statData.ATK,             Const.CharacterStatConst.ATK_MIN,             Const.CharacterStatConst.ATK_MAX,             StatCalculatingType.Normal)},
+                {CharacterStatType.DEF,             new CharacterStat(statData.DEF,             Const.CharacterStatConst.DEF_MIN,             Const.CharacterStatConst.DEF_MAX,             StatCalculatingType.Normal)},
+                {CharacterStatType.EvadeRate,       new CharacterStat(statData.EvadeRate,       Const.CharacterStatConst.EVADE_RATE_MIN,      Const.CharacterStatConst.EVADE_RATE_MAX,      StatCalculatingType.Rate)},
+                {CharacterStatType.CritRate,        new CharacterStat(statData.CritRate,        Const.CharacterStatConst.CRIT_RATE_MIN,       Const.CharacterStatConst.CRIT_RATE_MAX,       StatCalculatingType.Rate)},
+                {CharacterStatType.CritDmgRate,     new CharacterStat(statData.CritDmgRate,     Const.CharacterStatConst.CRIT_DAMAGE_RATE_MIN, Const.CharacterStatConst.CRIT_DAMAGE_RATE_MAX, StatCalculatingType.Rate)},
+                {CharacterStatType.MoveSpeed,       new CharacterStat(statData.MoveSpeed,       Const.CharacterStatConst.MOVE_SPEED_MIN,      Const.CharacterStatConst.MOVE_SPEED_MAX,      StatCalculatingType.Normal)},
+                {CharacterStatType.AtkSpeed,        new CharacterStat(statData.AttackSpeed,     Const.CharacterStatConst.ATTACK_SPEED_MIN,    Const.CharacterStatConst.ATTACK_SPEED_MAX,    StatCalculatingType.Rate)},
+                {CharacterStatType.HpRegen,         new CharacterStat(statData.HpRegen,         Const.CharacterStatConst.HP_GEN_MIN,          Const.CharacterStatConst.HP_GEN_MAX,          StatCalculatingType.Normal)},
+                {CharacterStatType.Reload_Speed,    new CharacterStat(statData.ReloadSpeed,     Const.CharacterStatConst.RELOAD_SPEED_MIN,    Const.CharacterStatConst.RELOAD_SPEED_MAX,    StatCalculatingType.TimeReduce)},
+                {CharacterStatType.SkillCdRate,     new CharacterStat(statData.HeroSkillCdRate, Const.CharacterStatConst.HERO_CD_RATE_MIN,    Const.CharacterStatConst.HERO_CD_RATE_MAX,    StatCalculatingType.TimeReduce)},
+                {CharacterStatType.MaxHpPercentRegen,   new CharacterStat(statData.MaxHpPercentRegen,   Const.CharacterStatConst.PERCENT_HP_GEN_MIN, Const.CharacterStatConst.PERCENT_HP_GEN_MAX, StatCalculatingType.Normal)},
+                {CharacterStatType.LifeSteal,           new CharacterStat(statData.LifeSteal,           Const.CharacterStatConst.LIFE_STEAL_MIN,     Const.CharacterStatConst.LIFE_STEAL_MAX,     StatCalculatingType.Rate)},
+                {CharacterStatType.HealingModify,       new CharacterStat(statData.HealingModify,       Const.CharacterStatConst.HEALING_MODIFY_MIN, Const.CharacterStatConst.HEALING_MODIFY_MAX, StatCalculatingType.Rate)},
+                {CharacterStatType.TurnSpeed,           new CharacterStat(statData.TurnSpeed,           Const.CharacterStatConst.TURN_SPEED_MIN,     Const.CharacterStatConst.TURN_SPEED_MAX,     StatCalculatingType.Normal)},
             };
         }
 
