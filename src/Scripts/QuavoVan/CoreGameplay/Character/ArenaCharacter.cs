@@ -490,7 +490,7 @@ namespace QuavoVan.CoreGameplay
             onUnitTakeDamage?.Invoke(this, damage);
             if (BushVisionHandler != null)
             {
-                this.BushVisionHandler.TemporaryRevealedAll(1.0f);
+                this.BushVisionHandler.TemporaryRevealedAll(Const.BUSH_ACTION_REVEAL_TIME);
             }
 
             if (Attributes.CurrentHP == 0)
@@ -643,7 +643,7 @@ namespace QuavoVan.CoreGameplay
 
             if (BushVisionHandler != null)
             {
-                this.BushVisionHandler.TemporaryRevealedAll(1.0f);
+                this.BushVisionHandler.TemporaryRevealedAll(Const.BUSH_ACTION_REVEAL_TIME);
             }
         }
 
@@ -668,7 +668,7 @@ namespace QuavoVan.CoreGameplay
 
             if (BushVisionHandler != null)
             {
-                this.BushVisionHandler.TemporaryRevealedAll(1.0f);
+                this.BushVisionHandler.TemporaryRevealedAll(Const.BUSH_ACTION_REVEAL_TIME);
             }
         }
 
