@@ -5,6 +5,7 @@ using FishNet;
 using FishNet.Connection;
 using FishNet.Object;
 using FishNet.Object.Synchronizing;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -142,7 +143,7 @@ namespace QuavoVan.CoreGameplay
             {
                 return;
             }
-            currentDuration = Mathf.Min(currentDuration + (delta * 1000), InitDuration);
+            currentDuration = Mathf.Min(currentDuration + (delta * TimeHelper.MILLISECONDS_PER_SECOND), InitDuration);
             if (currentDuration == InitDuration)
             {
                 End();
@@ -155,7 +156,7 @@ namespace QuavoVan.CoreGameplay
             {
                 return;
             }
-            currentTickTime = Mathf.Min(currentTickTime + (delta * 1000), BuffData.Tick);
+            currentTickTime = Mathf.Min(currentTickTime + (delta * TimeHelper.MILLISECONDS_PER_SECOND), BuffData.Tick);
             if (currentTickTime == BuffData.Tick)
             {
                 CurrentTickTime = 0;
