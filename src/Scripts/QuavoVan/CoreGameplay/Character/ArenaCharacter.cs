@@ -460,9 +460,9 @@ namespace QuavoVan.CoreGameplay
             MoveDirection(direction, Stats.GetStatTotal(CharacterStatType.MoveSpeed));
         }
 
-        public virtual void Rotate(Quaternion rotatetion)
+        public virtual void Rotate(Quaternion rotation)
         {
-            RotateTo(rotatetion, Stats.GetStatTotal(CharacterStatType.TurnSpeed));
+            RotateTo(rotation, Stats.GetStatTotal(CharacterStatType.TurnSpeed));
         }
 
         public virtual void TakeDamage(IArenaEntity from, float damage)

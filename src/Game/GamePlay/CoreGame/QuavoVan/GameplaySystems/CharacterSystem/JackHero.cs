@@ -54,9 +54,9 @@ namespace QuavoVan.CoreGameplay
                 return false;
 
             // if this skill is currently casting and it is able to recast, check if this hero can recast it
-            if (this.CastingSpell == spell && spell is BaseJackSkill casingSpell)
+            if (this.CastingSpell == spell && spell is BaseJackSkill jackSkill)
             {
-                return casingSpell.AbleToRecast();
+                return jackSkill.AbleToRecast();
             }
             return spell.CanCast() && (this.CastingSpell == null || this.CastingSpell.CanCancel());
         }
