@@ -272,9 +272,9 @@ namespace QuavoVan.CoreGameplay
                 return;
             }
 
-            foreach (var one in BuffEffects)
+            foreach (var effect in BuffEffects)
             {
-                one?.OnTrigger(buffMoment, this);
+                effect?.OnTrigger(buffMoment, this);
             }
         }
 

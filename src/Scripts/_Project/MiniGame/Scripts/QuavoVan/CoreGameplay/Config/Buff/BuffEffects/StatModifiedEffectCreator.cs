@@ -49,28 +49,28 @@ namespace QuavoVan.CoreGameplay
 
         private void OnEndTrigger(IArenaBuff buff)
         {
-            if (buff.Target is IArenaCharacter mover)
+            if (buff.Target is IArenaCharacter character)
             {
                 for (int i = 0; i < buff.StackCount; i++)
                 {
-                    mover.RemoveStatModifiers(modifiers);
+                    character.RemoveStatModifiers(modifiers);
                 }
             }
         }
 
         private void OnStackTrigger(IArenaBuff buff)
         {
-            if (buff.Target is IArenaCharacter mover)
+            if (buff.Target is IArenaCharacter character)
             {
-                mover.AddStatModifiers(modifiers);
+                character.AddStatModifiers(modifiers);
             }
         }
 
         private void OnAddTrigger(IArenaBuff buff)
         {
-            if (buff.Target is IArenaCharacter mover)
+            if (buff.Target is IArenaCharacter character)
             {
-                mover.AddStatModifiers(modifiers);
+                character.AddStatModifiers(modifiers);
             }
         }
     }

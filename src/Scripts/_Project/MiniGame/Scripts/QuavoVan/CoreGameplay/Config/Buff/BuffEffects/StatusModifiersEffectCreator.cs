@@ -39,17 +39,17 @@ namespace QuavoVan.CoreGameplay
 
         private void OnAddTrigger(IArenaBuff buff)
         {
-            if (buff.Target is IArenaCharacter mover)
+            if (buff.Target is IArenaCharacter character)
             {
-                mover.AddStatusModifiers(modifiers);
+                character.AddStatusModifiers(modifiers);
             }
         }
         
         private void OnEndTrigger(IArenaBuff buff)
         {
-            if (buff.Target is IArenaCharacter mover)
+            if (buff.Target is IArenaCharacter character)
             {
-                mover.RemoveStatusModifiers(modifiers);
+                character.RemoveStatusModifiers(modifiers);
             }
         }
     }
