@@ -11,26 +11,26 @@ namespace QuavoVan.CoreGameplay {
 		}
 
 		public static CharacterStat ReadArenaUnitStat(this Reader reader) {
-			CharacterStat char_stat = new CharacterStat();
+			CharacterStat stat = new CharacterStat();
 			if (reader.Position < reader.Length) {
-				char_stat.BaseValue = reader.ReadInt32() / 1000f;
+				stat.BaseValue = reader.ReadInt32() / 1000f;
 			}
 			if (reader.Position < reader.Length) {
-				char_stat.FlatBonus = reader.ReadInt32() / 1000f;
+				stat.FlatBonus = reader.ReadInt32() / 1000f;
 			}
 			if (reader.Position < reader.Length) {
-				char_stat.PercentBonus = reader.ReadInt32() / 1000f;
+				stat.PercentBonus = reader.ReadInt32() / 1000f;
 			}
 			if (reader.Position < reader.Length) {
-				char_stat.Minimum = reader.ReadInt32() / 1000f;
+				stat.Minimum = reader.ReadInt32() / 1000f;
 			}
 			if (reader.Position < reader.Length) {
-				char_stat.Maximum = reader.ReadInt32() / 1000f;
+				stat.Maximum = reader.ReadInt32() / 1000f;
 			}
 			if (reader.Position < reader.Length) {
-				char_stat.CalculatingType = (StatCalculatingType)reader.ReadByte();
+				stat.CalculatingType = (StatCalculatingType)reader.ReadByte();
 			}
-			return char_stat;
+			return stat;
 		}
 	}
 }

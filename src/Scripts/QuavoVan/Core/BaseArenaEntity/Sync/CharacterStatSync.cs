@@ -63,33 +63,33 @@ namespace QuavoVan.CoreGameplay
             {
                 var change = _changed[i];
                 writer.WriteByte((byte)change.Operation);
-                var dirtySyncIndex = 0;
+                var encodedValue = 0;
                 switch (change.Operation)
                 {
                     case CustomOperation.BaseValue:
-                        dirtySyncIndex = (int)(change.Data.BaseValue * 1000);
+                        encodedValue = (int)(change.Data.BaseValue * 1000);
                         break;
                     case CustomOperation.FlatBonus:
-                        dirtySyncIndex = (int)(change.Data.FlatBonus * 1000);
+                        encodedValue = (int)(change.Data.FlatBonus * 1000);
                         break;
                     case CustomOperation.PercentBonus:
-                        dirtySyncIndex = (int)(change.Data.PercentBonus * 1000);
+                        encodedValue = (int)(change.Data.PercentBonus * 1000);
                         break;
                     case CustomOperation.Maximum:
-                        dirtySyncIndex = float.IsPositiveInfinity(change.Data.Maximum)
+                        encodedValue = float.IsPositiveInfinity(change.Data.Maximum)
                             ? int.MaxValue
                             : (int)(change.Data.Maximum * 1000);
                         break;
                     case CustomOperation.Minimum:
-                        dirtySyncIndex = float.IsNegativeInfinity(change.Data.Minimum)
+                        encodedValue = float.IsNegativeInfinity(change.Data.Minimum)
                             ? int.MinValue
                             : (int)(change.Data.Minimum * 1000);
                         break;
                     case CustomOperation.CalculatingType:
-                        dirtySyncIndex = (byte)change.Data.CalculatingType;
+                        encodedValue = (byte)change.Data.CalculatingType;
                         break;
                 }
-                writer.WriteInt32(dirtySyncIndex);
+                writer.WriteInt32(encodedValue);
             }
 
             _changed.Clear();
