@@ -23,9 +23,7 @@ namespace QuavoVan.CoreGameplay
                 throw new ArgumentNullException($"Cannot equipment controller for [{equipmentName}]");
             }
 
-            var equipment = UnityEngine.Object.Instantiate(controller, position, rotation);
-
-            return equipment;
+            return UnityEngine.Object.Instantiate(controller, position, rotation);
         }
     }
 }

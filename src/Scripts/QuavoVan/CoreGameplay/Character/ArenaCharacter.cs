@@ -225,8 +225,7 @@ namespace QuavoVan.CoreGameplay
 
             for (int i = 0; i < spellIDs.Count; i++)
             {
-                var spellId = spellIDs[i];
-                IArenaSpellData spellData = AContentProvider.Instance.GetSpellData(spellId);
+                IArenaSpellData spellData = AContentProvider.Instance.GetSpellData(spellIDs[i]);
                 if (spellData != null)
                 {
                     IArenaSpell spell = AGameController.Instance.CreateSpell(spellData.SpellControllerName);
@@ -662,9 +661,8 @@ namespace QuavoVan.CoreGameplay
             }
 
             IArenaEntity target = null;
-            Vector3 direction = selectDirection;
 
-            spell.Execute(direction, target);
+            spell.Execute(selectDirection, target);
 
             if (BushVisionHandler != null)
             {

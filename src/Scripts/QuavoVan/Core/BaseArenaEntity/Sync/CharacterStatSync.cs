@@ -49,8 +49,7 @@ namespace QuavoVan.CoreGameplay
                 }
 
             _valuesChanged = true;
-            var change = new ChangeData(operation, next);
-            _changed.Add(change);
+            _changed.Add(new ChangeData(operation, next));
             OnChange?.Invoke(operation, next, asServer);
             Dirty();
         }
