@@ -112,7 +112,7 @@ namespace QuavoVan
         void LoadAdditionalData(IEnumerable<KeyValuePairData> additionalData);
         void SetBaseStats(ICharacterBaseStatData baseStatData);
         void Move(Vector3 direction);
-        void Rotate(Quaternion rotatetion);
+        void Rotate(Quaternion rotation);
         void AddStatModifier(CharacterStatModifier modifier);
         void RemoveStatModifier(CharacterStatModifier modifier);
         void AddStatModifiers(IEnumerable<CharacterStatModifier> modifiers);
