@@ -26,9 +26,7 @@ namespace QuavoVan.CoreGameplay
                 throw new ArgumentException($"Cannot find controller object for [{indicatorController}]");
             }
 
-            var spellIndicator = UnityEngine.Object.Instantiate(controller, Vector3.zero, Quaternion.identity);
-
-            return spellIndicator;
+            return UnityEngine.Object.Instantiate(controller, Vector3.zero, Quaternion.identity);
         }
     }
 }

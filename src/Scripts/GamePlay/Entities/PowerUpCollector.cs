@@ -58,8 +58,7 @@ namespace QuavoVan.CoreGameplay
         /// <param name="powerUpBuffID"></param>
         private void ApplyPowerUp(string powerUpBuffID)
         {
-            TakeBuffData takeBuffData = new TakeBuffData(character, character, powerUpBuffID);
-            CoreGamePlayEventManager.coreGameplayEventDispatcher.PostEvent(CoreGameplayEventID.EntityTakeBuff, takeBuffData);
+            CoreGamePlayEventManager.coreGameplayEventDispatcher.PostEvent(CoreGameplayEventID.EntityTakeBuff, new TakeBuffData(character, character, powerUpBuffID));
         }
 
         [ObserversRpc]

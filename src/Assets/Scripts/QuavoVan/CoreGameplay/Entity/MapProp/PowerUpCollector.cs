@@ -108,8 +108,7 @@ namespace QuavoVan.CoreGameplay
                 RuntimeAnimatorController animatorController = null;
                 if (!String.IsNullOrEmpty(animatorPath))
                 {
-                    AnimatorOverrideController animatorOverrideController = await graphicLoader.LoadAnimatorAsync(animatorPath);
-                    animatorController = animatorOverrideController;
+                    animatorController = await graphicLoader.LoadAnimatorAsync(animatorPath);
                 }
 
                 GameObject modelObject = GameObject.Instantiate(modelPrefab, this.graphicHolder);

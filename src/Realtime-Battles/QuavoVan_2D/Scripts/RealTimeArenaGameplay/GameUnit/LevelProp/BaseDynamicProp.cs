@@ -49,7 +49,7 @@ namespace QuavoVan.CoreGameplay
         }
         protected BaseDynamicPropSyncData CreatePropSyncData()
         {
-            BaseDynamicPropSyncData data = new BaseDynamicPropSyncData()
+            return new BaseDynamicPropSyncData()
             {
                 id = ID,
                 tag = Tag,
@@ -59,7 +59,6 @@ namespace QuavoVan.CoreGameplay
                 skinId = SelectedSkinId,
                 propDataId = PropData.ID,
             };
-            return data;
         }
         public virtual void InitializeProp(IMapPropData propData, int skinId)
         {

@@ -47,7 +47,7 @@ namespace QuavoVan.CoreGameplay
         }
         protected LevelCratePropSyncData CreateCrateSyncData()
         {
-            LevelCratePropSyncData data = new LevelCratePropSyncData()
+            return new LevelCratePropSyncData()
             {
                 id = ID,
                 tag = Tag,
@@ -59,7 +59,6 @@ namespace QuavoVan.CoreGameplay
                 maxHP = MaxHP,
                 currentHP = CurrentHP,
             };
-            return data;
         }
         public override void LoadPropData(IMapPropData propData)
         {
