@@ -81,12 +81,12 @@ namespace QuavoVan.CoreGameplay
         {
             if (IsServer)
             {
-                ClientRpcAciveFreezeVfx(active);
+                ClientRpcActiveFreezeVfx(active);
             }
         }
 
         [ObserversRpc(BufferLast = true)]
-        private void ClientRpcAciveFreezeVfx(bool active)
+        private void ClientRpcActiveFreezeVfx(bool active)
         {
             DoShowFreezeVfx(active);
         }
