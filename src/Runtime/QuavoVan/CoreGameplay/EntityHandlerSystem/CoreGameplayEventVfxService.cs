@@ -41,7 +41,7 @@ namespace QuavoVan.CoreGameplay
         }
 
         [ObserversRpc]
-        void ClientRpcShowVfxData(ShowVfxData showVfxData, long serverTimeDifferent)
+        void ClientRpcShowVfxData(ShowVfxData showVfxData, long serverTimestamp)
         {
             IArenaVfxData vfxData = AContentProvider.Instance.GetVfxData(showVfxData.vfxId);
 
