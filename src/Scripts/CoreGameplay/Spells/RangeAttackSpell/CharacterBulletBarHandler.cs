@@ -66,7 +66,7 @@ namespace QuavoVan.CoreGameplay
             if (this.rangeAttackSpell != null)
             {
                 this.rangeAttackSpell.onBulletChanged -= this.OnBulletChanged;
-                this.rangeAttackSpell.onChangeState   -= this.OnChangeStated;
+                this.rangeAttackSpell.onChangeState   -= this.OnSpellStateChanged;
             }
             
             this.rangeAttackSpell = spell;
@@ -74,7 +74,7 @@ namespace QuavoVan.CoreGameplay
             if (this.rangeAttackSpell != null)
             {
                 this.rangeAttackSpell.onBulletChanged += this.OnBulletChanged;
-                this.rangeAttackSpell.onChangeState   += this.OnChangeStated;
+                this.rangeAttackSpell.onChangeState   += this.OnSpellStateChanged;
             }
 
             this.HeadUI.bulletBar.gameObject.SetActive(isShowBulletBar);
@@ -82,7 +82,7 @@ namespace QuavoVan.CoreGameplay
             this.HeadUI.bulletBarHolder.gameObject.SetActive(isShowBulletBar);
         }
 
-        private void OnChangeStated(int spellState)
+        private void OnSpellStateChanged(int spellState)
         {
             if (spellState == RangeAttackSpellState.Reload)
             {
