@@ -32,7 +32,7 @@ namespace QuavoVan.CoreGameplay
         [TargetRpc]
         private void TargetRpcSyncCollectedPowerUps(NetworkConnection connection, int count)
         {
-            DoShowCollectectPowerUp(count);
+            DoShowCollectedPowerUp(count);
         }
 
         public void CollectPowerUp(PowerUpEntity powerUpEntity)
@@ -64,10 +64,10 @@ namespace QuavoVan.CoreGameplay
         [ObserversRpc]
         private void ClientRpcUpdateCollectedPowerUp(int count)
         {
-            DoShowCollectectPowerUp(count);
+            DoShowCollectedPowerUp(count);
         }
 
-        private void DoShowCollectectPowerUp(int count)
+        private void DoShowCollectedPowerUp(int count)
         {
             Debug.Log("do show collected power up");
             onPowerUpCountChanged?.Invoke(count);
