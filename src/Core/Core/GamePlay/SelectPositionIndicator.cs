@@ -13,10 +13,10 @@ namespace QuavoVan.CoreGameplay
         public override void SetData(ISpellIndicatorData data, IArenaSpell spell)
         {
             base.SetData(data, spell);
-            var data1 = data as PositionIndicatorData;
-            range = data1.Range;
-            this.rangeTransform.localScale = Vector3.one * data1.Range * 2;
-            this.positionTransform.localScale = Vector3.one * data1.PositionSize;
+            var positionIndicatorData = data as PositionIndicatorData;
+            range = positionIndicatorData.Range;
+            this.rangeTransform.localScale = Vector3.one * positionIndicatorData.Range * 2;
+            this.positionTransform.localScale = Vector3.one * positionIndicatorData.PositionSize;
         }
 
         public override void Hide()
