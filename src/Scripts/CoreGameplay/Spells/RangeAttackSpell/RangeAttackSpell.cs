@@ -137,12 +137,12 @@ namespace QuavoVan.CoreGameplay
         protected virtual void CreateProjectile(int index, SpellExecuteData spellExecuteData)
         {
             var recoil         = CalculateRecoil(index);
-            var laucnDirection = Quaternion.AngleAxis(recoil, Vector3.up) * spellExecuteData.selectedDirection.normalized;
+            var launchDirection = Quaternion.AngleAxis(recoil, Vector3.up) * spellExecuteData.selectedDirection.normalized;
 
-            var projectileOffSetPosition = this.GetProjectileOffsetPosition(laucnDirection, this.rangeAttackSpellData.BulletPositionOffset);
+            var projectileOffSetPosition = this.GetProjectileOffsetPosition(launchDirection, this.rangeAttackSpellData.BulletPositionOffset);
             var launchPoint              = this.SpellOwner.Transform.Position + projectileOffSetPosition;
 
-            var rotation   = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(laucnDirection);
+            var rotation   = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(launchDirection);
             var projectileData = AContentProvider.Instance.GetProjectileData(this.rangeAttackSpellData.BulletID);
             var projectile     = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, launchPoint, rotation);
             
