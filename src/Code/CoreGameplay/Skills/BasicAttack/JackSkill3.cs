@@ -111,7 +111,7 @@ namespace QuavoVan.CoreGameplay
         }
         private void ShowMuzzleVfx(Vector3 position)
         {
-            RaiseShowVfx(new ShowVfxData(jackSkill3Data.muzzleVfxId, position, Quaternion.identity, (ArenaEntity)spellOwner));
+            RaiseShowVfx(new ShowVfxData(jackSkill3Data.muzzleVfxId, position, Quaternion.identity, spellOwner));
         }
         private void OnProjectileDie(IArenaProjectile projectile)
         {

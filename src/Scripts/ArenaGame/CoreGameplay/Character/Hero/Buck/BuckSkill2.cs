@@ -99,7 +99,7 @@ namespace QuavoVan.CoreGameplay
         protected virtual void ShowDashVfx()
         {
             RaiseShowVfx(new ShowVfxData(buckSkill2Data.dashVfxId, SpellOwner.Transform.Position, Quaternion.identity,
-                (ArenaEntity)spellOwner));
+                spellOwner));
         }
 
         [ObserversRpc]
