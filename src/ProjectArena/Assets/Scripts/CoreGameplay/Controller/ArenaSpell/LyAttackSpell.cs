@@ -82,10 +82,9 @@ namespace QuavoVan.CoreGameplay
 
         private void EnhancedAoe(Vector3 position)
         {
-            var selectedDirection = this.selectedDirection;
             CreateProjectileData(new SpellExecuteData()
             {
-                selectedDirection = selectedDirection,
+                selectedDirection = this.selectedDirection,
                 selectPosition = position,
             });
         }
