@@ -1,4 +1,5 @@
 using System;
+using Helper.Logger;
 using Helper.Math;
 using UnityEngine;
 
@@ -43,7 +44,7 @@ namespace QuavoVan.CoreGameplay
         protected override void ChannelingUpdate(float delta)
         {
             base.ChannelingUpdate(delta);
-            currentSpeedScale = (int)Mathf.Min(currentSpeedScale + bufenoSkill3Data.speedAccelerate * delta * 1000, bufenoSkill3Data.maxSpeedScale);
+            currentSpeedScale = (int)Mathf.Min(currentSpeedScale + bufenoSkill3Data.speedAccelerate * delta * TimeHelper.MILLISECONDS_PER_SECOND, bufenoSkill3Data.maxSpeedScale);
             float currentDashSpeed = SpellOwner.Stats.GetStatBaseValue(CharacterStatType.MoveSpeed) * currentSpeedScale / 1000;
             SpellOwner.Transform.MoveDirection(SpellOwner.Transform.FaceDirection, currentDashSpeed);
         }

@@ -1,5 +1,6 @@
 using FishNet.Object;
 using FishNet.Object.Synchronizing;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -85,7 +86,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void CastingUpdate(float delta)
         {
-            currentCastTime = (int)Mathf.Min(currentCastTime + delta * 1000, castDuration);
+            currentCastTime = (int)Mathf.Min(currentCastTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, castDuration);
             if (currentCastTime >= castTriggerFrame && !castFrameTriggered)
             {
                 TriggerCast();
@@ -100,7 +101,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void ChannelingUpdate(float delta)
         {
-            currentChannelTime = (int) Mathf.Min(currentChannelTime + (delta * 1000), channelDuration);
+            currentChannelTime = (int) Mathf.Min(currentChannelTime + (delta * TimeHelper.MILLISECONDS_PER_SECOND), channelDuration);
             if (currentChannelTime == channelDuration)
             {
                 FinishChannel();
@@ -134,7 +135,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void CoolDownUpdate(float delta)
         {
-            SetCooldown((int)Mathf.Max(currentCooldown - (delta * 1000), 0));
+            SetCooldown((int)Mathf.Max(currentCooldown - (delta * TimeHelper.MILLISECONDS_PER_SECOND), 0));
             if (CurrentCoolDown == 0)
             {
                 ChangeState((int)BaseSpellState.Idle);

@@ -1,4 +1,5 @@
 using DG.Tweening;
+using Helper.Logger;
 using Helper.Math;
 using UnityEngine;
 
@@ -90,7 +91,7 @@ namespace QuavoVan.CoreGameplay
         }
         private void UpdateMoveHeadToBody(float delta)
         {
-            moveHeadToBodyTime = (int)Mathf.Min(moveHeadToBodyTime + delta * 1000f, jackSkill1Data.goToNeckDuration);
+            moveHeadToBodyTime = (int)Mathf.Min(moveHeadToBodyTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, jackSkill1Data.goToNeckDuration);
             jackHead.SetPosition(Vector3.Lerp(jackHead.Transform.Position, spellOwner.Transform.Position, (float)moveHeadToBodyTime / (float)jackSkill1Data.goToNeckDuration));
             jackHead.SetRotation(spellOwner.Transform.Rotation);
             if (moveHeadToBodyTime == jackSkill1Data.goToNeckDuration)

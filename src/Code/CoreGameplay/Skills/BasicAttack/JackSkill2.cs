@@ -1,3 +1,4 @@
+using Helper.Logger;
 using Helper.Math;
 using UnityEngine;
 
@@ -89,7 +90,7 @@ namespace QuavoVan.CoreGameplay
         }
         private void UpdateMoveHeadToBody(float delta)
         {
-            moveHeadToBodyTime = (int)Mathf.Min(moveHeadToBodyTime + delta * 1000f, jackSkill2Data.goToNeckDuration);
+            moveHeadToBodyTime = (int)Mathf.Min(moveHeadToBodyTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, jackSkill2Data.goToNeckDuration);
             float moveHeadTimeRatio = (float)moveHeadToBodyTime / jackSkill2Data.goToNeckDuration;
             jackHead.SetPosition(Vector3.Lerp(jackHead.Transform.Position, spellOwner.Transform.Position, moveHeadTimeRatio));
             jackHead.SetRotation(spellOwner.Transform.Rotation);
@@ -102,7 +103,7 @@ namespace QuavoVan.CoreGameplay
         }
         private void UpdateAttachingTarget(float delta)
         {
-            attachingTime = (int)Mathf.Max(attachingTime - delta * 1000, 0);
+            attachingTime = (int)Mathf.Max(attachingTime - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0);
             if (attachingTime == 0)
             {
                 isAttachingToTarget = false;

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -45,7 +46,7 @@ namespace QuavoVan.CoreGameplay
         }
         protected override void ChannelingUpdate(float delta)
         {
-            currentLaunchFireballTime = (int)Mathf.Min(currentLaunchFireballTime + delta * 1000, launchFireballInterval);
+            currentLaunchFireballTime = (int)Mathf.Min(currentLaunchFireballTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, launchFireballInterval);
             if (currentLaunchFireballTime == launchFireballInterval)
             {
                 currentLaunchFireballTime = 0;

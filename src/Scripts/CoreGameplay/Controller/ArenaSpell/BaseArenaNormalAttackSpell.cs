@@ -1,6 +1,7 @@
 using System;
 using FishNet.Object;
 using FishNet.Object.Synchronizing;
+using Helper.Logger;
 using Helper.Math;
 using UnityEngine;
 namespace QuavoVan.CoreGameplay
@@ -170,7 +171,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void CastingUpdate(float delta)
         {
-            currentCastTime = (int)Mathf.Min(currentCastTime + delta * 1000, castDuration);
+            currentCastTime = (int)Mathf.Min(currentCastTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, castDuration);
 
             if (currentCastTime >= castTriggerFrame && !castFrameTriggered)
             {
@@ -211,7 +212,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void CooldownUpdate(float delta)
         {
-            SetCooldown((int)Mathf.Max(currentCooldown - delta * 1000, 0));
+            SetCooldown((int)Mathf.Max(currentCooldown - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0));
             if (CurrentCoolDown == 0)
             {
                 ChangeState((int)NormalAttackSpellState.Idle);

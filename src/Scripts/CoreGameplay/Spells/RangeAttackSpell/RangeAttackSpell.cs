@@ -5,6 +5,7 @@ using FishNet.Connection;
 using FishNet.Managing;
 using FishNet.Object;
 using FishNet.Object.Synchronizing;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -92,7 +93,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void ReloadUpdate(float delta)
         {
-            this.currentReloadTime = (int)Mathf.Min(this.currentReloadTime + delta * 1000, this.reloadTime);
+            this.currentReloadTime = (int)Mathf.Min(this.currentReloadTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, this.reloadTime);
             if (this.currentReloadTime == this.reloadTime)
             {
                 this.currentReloadTime = 0;

@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using CombatSystem.Core;
 using FishNet.Connection;
 using FishNet.Object;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -139,7 +140,7 @@ namespace QuavoVan.CoreGameplay
                 return;
             }
 
-            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * 1000, 0);
+            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0);
 
             if (CurrentLifeTime == 0)
             {

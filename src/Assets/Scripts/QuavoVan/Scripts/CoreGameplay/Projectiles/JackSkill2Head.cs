@@ -1,5 +1,6 @@
 using System;
 using FishNet.Object;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -54,7 +55,7 @@ namespace QuavoVan.CoreGameplay
 
         private void NormalStateUpdate(float delta)
         {
-            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * 1000, 0);
+            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0);
 
             if (CurrentLifeTime == 0)
             {

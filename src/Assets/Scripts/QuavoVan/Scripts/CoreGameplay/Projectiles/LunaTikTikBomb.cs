@@ -1,4 +1,5 @@
 using System;
+using Helper.Logger;
 using Helper.Math;
 using Unity.Mathematics;
 using UnityEngine;
@@ -53,7 +54,7 @@ namespace QuavoVan.CoreGameplay
 
         private void GoToPositionUpdate(float delta)
         {
-            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * 1000, 0);
+            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0);
 
             if (CurrentLifeTime == 0)
             {
@@ -73,7 +74,7 @@ namespace QuavoVan.CoreGameplay
 
         private void GoToTargetUpdate(float delta)
         {
-            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * 1000, 0);
+            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0);
 
             if (CurrentLifeTime == 0)
             {

@@ -1,4 +1,5 @@
 using System;
+using Helper.Logger;
 using UnityEngine;
 
 namespace QuavoVan.CoreGameplay
@@ -30,7 +31,7 @@ namespace QuavoVan.CoreGameplay
 
         private void NormalStateUpdate(float delta)
         {
-            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * 1000, 0);
+            CurrentLifeTime = (int)Mathf.Max(CurrentLifeTime - delta * TimeHelper.MILLISECONDS_PER_SECOND, 0);
 
             if (CurrentLifeTime == 0)
             {

@@ -2,6 +2,7 @@ using System.Linq;
 using FishNet;
 using FishNet.Connection;
 using FishNet.Object;
+using Helper.Logger;
 using Helper.Math;
 using UnityEngine;
 using Mathf = UnityEngine.Mathf;
@@ -145,7 +146,7 @@ namespace QuavoVan.CoreGameplay
         {
             if (!IsHost)
             {
-                currentChannelTime = (int)Mathf.Min(currentChannelTime + delta * 1000, channelDuration);    
+                currentChannelTime = (int)Mathf.Min(currentChannelTime + delta * TimeHelper.MILLISECONDS_PER_SECOND, channelDuration);    
             }
             var desiredPosition = MathParabola.Parabola(initPosition, selectedPosition, dashHeight, currentChannelTime / (float)channelDuration);
             SpellOwner.GraphicHolder.localPosition = new Vector3(0, desiredPosition.y, 0);
