@@ -12,7 +12,7 @@ namespace QuavoVan.CoreGameplay
 
         private readonly List<Collider> hitCollider = new List<Collider>();
         private readonly List<IArenaEntity> hitEntities = new List<IArenaEntity>();
-        private float applyBufftick = 0.05f;
+        private float applyBuffTick = 0.05f;
         private float currentBuffTick;
         public override void SetActive(bool value)
         {
@@ -131,7 +131,7 @@ namespace QuavoVan.CoreGameplay
         private void ApplyBuffHitEntities(float lateDelta)
         {
             currentBuffTick += lateDelta;
-            if (currentBuffTick >= applyBufftick)
+            if (currentBuffTick >= applyBuffTick)
             {
                 if (hitEntities.Count > 0)
                 {

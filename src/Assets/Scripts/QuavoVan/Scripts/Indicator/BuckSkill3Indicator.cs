@@ -39,8 +39,8 @@ namespace QuavoVan.CoreGameplay
 
         protected Vector3 GetRayPositionOffset(Vector3 direction, Vector3 offSet)
         {
-            var rightInDdirection = Vector3.Cross(direction, Vector3.up);
-            return offSet.x * rightInDdirection + offSet.y * Vector3.up + offSet.z * direction.normalized;
+            var rightInDirection = Vector3.Cross(direction, Vector3.up);
+            return offSet.x * rightInDirection + offSet.y * Vector3.up + offSet.z * direction.normalized;
         }
 
         protected float CalculateRecoil(int index, int numberOfKnives, float recoil)

@@ -68,9 +68,9 @@ namespace QuavoVan.CoreGameplay
         {
             var direction = Quaternion.AngleAxis(CalculateRecoil(index), Vector3.up) *
                             spellExecuteData.selectedDirection;
-            var positonOffset = GetProjectileOffsetPosition(direction, buckSkill3Data.knifePositionOffset);
+            var positionOffset = GetProjectileOffsetPosition(direction, buckSkill3Data.knifePositionOffset);
 
-            var position = SpellOwner.Transform.Position + positonOffset;
+            var position = SpellOwner.Transform.Position + positionOffset;
             var rotation = MathHelper.ConvertDirectionToQuaterionOXZ(direction);
             var projectileData = AContentProvider.Instance.GetProjectileData(buckSkill3Data.knifeId);
             var knife = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, position, rotation);

@@ -43,10 +43,10 @@ namespace QuavoVan.CoreGameplay
             {
                 return;
             }
-            InteruptSkill();
+            InterruptSkill();
         }
 
-        private void InteruptSkill()
+        private void InterruptSkill()
         {
             if(lySword == null)
             {
