@@ -59,7 +59,7 @@ namespace QuavoVan.CoreGameplay
         {
             SpellOwner.SetObjectLayer(foxSkill1Data.dashLayer.LayerIndex);
             SpellOwner.StopMovement();
-            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             Vector3 dashEndPosition = SpellOwner.Transform.Position + selectedDirection.normalized * foxSkill1Data.CastRange; 
             Vector3 newEndPosition = ValidatePosition(SpellOwner.Transform.Position, dashEndPosition, SpellOwner.EntityCollider.GetBoundaryRadius()); 
             dashDistanceInterval = 0;

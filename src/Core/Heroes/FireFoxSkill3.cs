@@ -58,7 +58,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override void ChangeToCasting()
         {
-            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
 
@@ -73,7 +73,7 @@ namespace QuavoVan.CoreGameplay
             Vector3 selectedDirection = spellExecuteData.selectedDirection.normalized;
             Vector3 offsetPos = GetProjectileOffsetPosition(selectedDirection, foxSkill3Data.bombPositionOffset);
             Vector3 pos = SpellOwner.Transform.Position + offsetPos;
-            Quaternion rot = selectedDirection.ConvertDirectionToQuaterionOXZ();
+            Quaternion rot = selectedDirection.ConvertDirectionToQuaternionOXZ();
             IProjectileData bombProjectileData = AContentProvider.Instance.GetProjectileData(foxSkill3Data.bombProjectileID);
             IArenaProjectile bomb = AGameController.Instance.CreateProjectile(bombProjectileData.EntityLogicController, pos, rot);
             if (bomb == null)

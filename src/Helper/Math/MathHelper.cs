@@ -4,7 +4,7 @@ namespace Helper.Math
 {
     public static class MathHelper
     {
-        public static Quaternion ConvertDirectionToQuaterionOXZ(this Vector3 direction)
+        public static Quaternion ConvertDirectionToQuaternionOXZ(this Vector3 direction)
         {
             var flatDirection = new Vector3(direction.x, 0f, direction.z);
             if (flatDirection.sqrMagnitude < Mathf.Epsilon)

@@ -9,7 +9,7 @@ namespace QuavoVan
         void TriggerAnimator(string triggerName);
         void ResetTriggerAnimator(string triggerName);
         void SetBoolAnimator(string boolName, bool value);
-        void SetFloatAnimator(string floaName, float value);
+        void SetFloatAnimator(string floatName, float value);
         void SetIntAnimator(string intName, int value);
     }
 }

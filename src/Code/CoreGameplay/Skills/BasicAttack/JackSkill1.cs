@@ -133,7 +133,7 @@ namespace QuavoVan.CoreGameplay
             Vector3 selectedDirection = spellExecuteData.selectedDirection;
             Vector3 projectileOffsetPosition = GetProjectileOffsetPosition(selectedDirection, jackSkill1Data.launchHeadPositionOffset);
             Vector3 spawnPosition = spellOwner.Transform.Position + projectileOffsetPosition;
-            Quaternion projectileRotation = MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection);
+            Quaternion projectileRotation = MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection);
             IProjectileData projectileData = AContentProvider.Instance.GetProjectileData(jackSkill1Data.headProjectileID);
 
             IArenaProjectile instance = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, spawnPosition, projectileRotation);

@@ -55,7 +55,7 @@ namespace QuavoVan.CoreGameplay
         protected override void ChangeToCasting()
         {
             isHeadTurningBackToNeck = false;
-            spellOwner.SetRotation(MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            spellOwner.SetRotation(MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
         protected override void TriggerCast()
@@ -120,7 +120,7 @@ namespace QuavoVan.CoreGameplay
             Vector3 selectedDirection = spellExecuteData.selectedDirection.normalized;
             Vector3 projectileOffsetPosition = GetProjectileOffsetPosition(selectedDirection, jackSkill2Data.launchHeadPositionOffset);
             Vector3 spawnPosition = spellOwner.Transform.Position + projectileOffsetPosition;
-            Quaternion projectileRotation = MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection);
+            Quaternion projectileRotation = MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection);
             IProjectileData projectileData = AContentProvider.Instance.GetProjectileData(jackSkill2Data.headProjectileID);
 
 

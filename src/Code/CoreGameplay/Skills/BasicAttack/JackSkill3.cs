@@ -91,7 +91,7 @@ namespace QuavoVan.CoreGameplay
             Vector3 fireballDirection = Vector3.Normalize(selectPosition - spellOwner.Transform.Position);
             Vector3 spawnPosition = spellOwner.Transform.Position + jackSkill3Data.launchFireballPositionOffset;
             ShowMuzzleVfx(spawnPosition);
-            Quaternion projectileRotation = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(fireballDirection);
+            Quaternion projectileRotation = Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(fireballDirection);
             IProjectileData fireballProjectileData = AContentProvider.Instance.GetProjectileData(jackSkill3Data.fireballProjectileID);
 
             IArenaProjectile instance = AGameController.Instance.CreateProjectile(fireballProjectileData.EntityLogicController, spawnPosition, projectileRotation);

@@ -54,7 +54,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override void ChangeToCasting()
         {
-            spellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            spellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
         protected override void TriggerCast()
@@ -67,7 +67,7 @@ namespace QuavoVan.CoreGameplay
             Vector3 selectedDirection = spellExecuteData.selectedDirection;
             Vector3 projectileOffsetPosition = GetProjectileOffsetPosition(selectedDirection, lunaSkill1Data.launchCarrotOffset);
             Vector3 spawnPosition = spellOwner.Transform.Position + projectileOffsetPosition;
-            Quaternion projectileRotation = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection);
+            Quaternion projectileRotation = Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection);
             IProjectileData projectileData = AContentProvider.Instance.GetProjectileData(lunaSkill1Data.carrotProjectileId);
 
             IArenaProjectile instance = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, spawnPosition, projectileRotation);

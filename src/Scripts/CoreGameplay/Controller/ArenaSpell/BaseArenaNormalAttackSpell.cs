@@ -124,7 +124,7 @@ namespace QuavoVan.CoreGameplay
 
         protected virtual void FaceToTarget()
         {
-            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             if (selectedTarget != null)
             {
                 (spellOwner as IArenaHero).FaceToEntityForAWhile(selectedTarget, 1f);

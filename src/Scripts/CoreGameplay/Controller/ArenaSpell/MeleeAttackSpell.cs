@@ -90,7 +90,7 @@ namespace QuavoVan.CoreGameplay
             {
                 return;
             }
-            var rotation = MathHelper.ConvertDirectionToQuaterionOXZ((target.Transform.Position - SpellOwner.Transform.Position));
+            var rotation = MathHelper.ConvertDirectionToQuaternionOXZ((target.Transform.Position - SpellOwner.Transform.Position));
             RaiseShowVfx(new ShowVfxData(meleeAttackSpellData.HitVfxId, target.Transform.Position, rotation, target as ArenaCharacter));
         }
 

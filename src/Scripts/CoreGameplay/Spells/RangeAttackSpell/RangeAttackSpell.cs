@@ -143,7 +143,7 @@ namespace QuavoVan.CoreGameplay
             var projectileOffSetPosition = this.GetProjectileOffsetPosition(launchDirection, this.rangeAttackSpellData.BulletPositionOffset);
             var launchPoint              = this.SpellOwner.Transform.Position + projectileOffSetPosition;
 
-            var rotation   = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(launchDirection);
+            var rotation   = Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(launchDirection);
             var projectileData = AContentProvider.Instance.GetProjectileData(this.rangeAttackSpellData.BulletID);
             var projectile     = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, launchPoint, rotation);
             

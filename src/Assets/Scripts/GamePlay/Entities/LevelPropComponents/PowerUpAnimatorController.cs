@@ -26,7 +26,7 @@ namespace QuavoVan.CoreGameplay
 
         }
 
-        public override void SetFloatAnimator(string floaName, float value)
+        public override void SetFloatAnimator(string floatName, float value)
         {
 
         }

@@ -156,7 +156,7 @@ namespace QuavoVan.CoreGameplay
         {
         }
 
-        public void SetFloatAnimator(string floaName, float value)
+        public void SetFloatAnimator(string floatName, float value)
         {
         }
 

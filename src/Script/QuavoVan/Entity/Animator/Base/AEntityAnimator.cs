@@ -13,7 +13,7 @@ namespace QuavoVan
         
         public abstract void SetBoolAnimator(string boolName, bool value);
         
-        public abstract void SetFloatAnimator(string floaName, float value);
+        public abstract void SetFloatAnimator(string floatName, float value);
         
         public abstract void SetIntAnimator(string intName, int value);
         

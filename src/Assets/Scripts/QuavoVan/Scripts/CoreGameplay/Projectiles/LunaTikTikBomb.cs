@@ -69,7 +69,7 @@ namespace QuavoVan.CoreGameplay
             }
 
             Transform.MoveToPosition(targetPosition, CurrentSpeed);
-            RotateTo(MathHelper.ConvertDirectionToQuaterionOXZ(targetPosition - Transform.Position), CurrentSpeed);
+            RotateTo(MathHelper.ConvertDirectionToQuaternionOXZ(targetPosition - Transform.Position), CurrentSpeed);
         }
 
         private void GoToTargetUpdate(float delta)
@@ -94,7 +94,7 @@ namespace QuavoVan.CoreGameplay
             }
 
             Transform.MoveToPosition(targetPosition, CurrentSpeed);
-            RotateTo(MathHelper.ConvertDirectionToQuaterionOXZ(targetPosition - Transform.Position), CurrentSpeed);
+            RotateTo(MathHelper.ConvertDirectionToQuaternionOXZ(targetPosition - Transform.Position), CurrentSpeed);
         }
 
         public override bool CanMove()

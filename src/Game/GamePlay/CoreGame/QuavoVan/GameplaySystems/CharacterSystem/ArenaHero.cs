@@ -136,7 +136,7 @@ namespace QuavoVan.CoreGameplay
                 Move(moveDirection.Value);
                 if(!this.IsFacingDirection())
                 {
-                    this.Rotate(moveDirection.Value.ConvertDirectionToQuaterionOXZ());
+                    this.Rotate(moveDirection.Value.ConvertDirectionToQuaternionOXZ());
                 }
             }
             if (this.attackDirection.HasValue)
@@ -171,7 +171,7 @@ namespace QuavoVan.CoreGameplay
             {
                 this.StopFacingDirection();
             }
-            this.Rotate(GetFacingDirection().ConvertDirectionToQuaterionOXZ());
+            this.Rotate(GetFacingDirection().ConvertDirectionToQuaternionOXZ());
         }
 
         public virtual void SetMoving(Vector3 direction)

@@ -92,7 +92,7 @@ namespace QuavoVan.CoreGameplay
         {
             Vector3 projectileOffsetPosition = GetProjectileOffsetPosition(spellExecuteData.selectedDirection, lyAttackData.slashPositionOffset);
             var position = spellExecuteData.selectPosition + projectileOffsetPosition;
-            var quaternion = MathHelper.ConvertDirectionToQuaterionOXZ(spellExecuteData.selectedDirection);
+            var quaternion = MathHelper.ConvertDirectionToQuaternionOXZ(spellExecuteData.selectedDirection);
 
             var projectileData = AContentProvider.Instance.GetProjectileData(lyAttackData.slashProjectileId);
             var projectile = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, position, quaternion);

@@ -68,7 +68,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override void ChangeToCasting()
         {
-            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             finishChannelAnimationPlayed = false;
             base.ChangeToCasting();
         }
@@ -223,12 +223,12 @@ namespace QuavoVan.CoreGameplay
             ChangeToCooldown();
             if (IsServer)
             {
-                ClientRpcInterupt();
+                ClientRpcInterrupt();
             }
         }
 
         [ObserversRpc]
-        private void ClientRpcInterupt()
+        private void ClientRpcInterrupt()
         {
             SpellOwner.GraphicHolder.localPosition = Vector3.zero;
         }

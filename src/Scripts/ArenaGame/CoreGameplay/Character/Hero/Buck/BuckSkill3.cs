@@ -41,7 +41,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override void ChangeToCasting()
         {
-            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
 
@@ -71,7 +71,7 @@ namespace QuavoVan.CoreGameplay
             var positionOffset = GetProjectileOffsetPosition(direction, buckSkill3Data.knifePositionOffset);
 
             var position = SpellOwner.Transform.Position + positionOffset;
-            var rotation = MathHelper.ConvertDirectionToQuaterionOXZ(direction);
+            var rotation = MathHelper.ConvertDirectionToQuaternionOXZ(direction);
             var projectileData = AContentProvider.Instance.GetProjectileData(buckSkill3Data.knifeId);
             var knife = AGameController.Instance.CreateProjectile(projectileData.EntityLogicController, position, rotation);
             if (knife == null)

@@ -41,7 +41,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override void ChangeToCasting()
         {
-            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
 
@@ -55,7 +55,7 @@ namespace QuavoVan.CoreGameplay
         private void ShowAoeVfx(Vector3 position, Vector3 selectedDirection)
         {
             RaiseShowVfx(new ShowVfxData(bufenoSkill1Data.aoeVfxId, position,
-                MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection)));
+                MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection)));
         }
 
         private void ApplyAoe(Vector3 position, Vector3 direction)

@@ -61,7 +61,7 @@ namespace QuavoVan.CoreGameplay
 
         protected override void ChangeToCasting()
         {
-            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
 
@@ -79,7 +79,7 @@ namespace QuavoVan.CoreGameplay
         {
             var offsetPosition = GetProjectileOffsetPosition(spellExecuteData.selectedDirection, lunaSkill2Data.tikbombPositionOffset);
             var startPosition = SpellOwner.Transform.Position + offsetPosition;
-            var startRotation = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(spellExecuteData.selectedDirection);
+            var startRotation = Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(spellExecuteData.selectedDirection);
 
             var data = AContentProvider.Instance.GetProjectileData(lunaSkill2Data.flyTikbombProjectileId);
             var projectile = AGameController.Instance.CreateProjectile(data.EntityLogicController, startPosition, startRotation);

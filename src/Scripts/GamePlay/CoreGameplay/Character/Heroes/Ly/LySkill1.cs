@@ -92,7 +92,7 @@ namespace QuavoVan.CoreGameplay
         {
             isSwordTurnBackToHand = false;
             moveSwordToHandTime = 0;
-            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(selectedDirection));
+            SpellOwner.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(selectedDirection));
             base.ChangeToCasting();
         }
 
@@ -124,7 +124,7 @@ namespace QuavoVan.CoreGameplay
             var percentage = moveSwordToHandTime / (float)lySkill1Data.swordGoBackDuration;
 
             lySword.SetPosition(Vector3.Lerp(swordMoveBackInitPosition, SpellOwner.Transform.Position, percentage));
-            lySword.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(lySword.Transform.Position - SpellOwner.Transform.Position));
+            lySword.SetRotation(Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(lySword.Transform.Position - SpellOwner.Transform.Position));
 
             if (moveSwordToHandTime == lySkill1Data.swordGoBackDuration)
             {
@@ -148,7 +148,7 @@ namespace QuavoVan.CoreGameplay
             var direction = spellExecuteData.selectedDirection.normalized;
             var offsetPosition = GetProjectileOffsetPosition(direction, lySkill1Data.swordPositionOffset);
             var startPosition = SpellOwner.Transform.Position + offsetPosition;
-            var startRotation = Helper.Math.MathHelper.ConvertDirectionToQuaterionOXZ(direction);
+            var startRotation = Helper.Math.MathHelper.ConvertDirectionToQuaternionOXZ(direction);
 
             var data = AContentProvider.Instance.GetProjectileData(lySkill1Data.swordProjectileId);
 
