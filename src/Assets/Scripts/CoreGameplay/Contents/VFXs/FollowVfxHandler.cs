@@ -75,11 +75,6 @@ namespace QuavoVan.CoreGameplay
 
         private void OnUnitDie(IArenaEntity suspect, IArenaEntity victim)
         {
-            if (followEntity is IArenaAttackableEntity attackableEntity)
-            {
-                attackableEntity.onUnitDie -= OnUnitDie;
-            }
-
             Hide();
         }
 

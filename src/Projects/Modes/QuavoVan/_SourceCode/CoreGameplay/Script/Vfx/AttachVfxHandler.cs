@@ -65,11 +65,6 @@ namespace QuavoVan.CoreGameplay
 
         private void OnUnitDie(IArenaEntity suspect, IArenaEntity victim)
         {
-            if (attachEntity is IArenaAttackableEntity attackableEntity)
-            {
-                attackableEntity.onUnitDie -= OnUnitDie;
-            }
-
             Hide();
         }
 
